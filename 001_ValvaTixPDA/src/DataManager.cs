@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ValvaTix.PDA_CE.Controls;
 using System.Windows.Forms;
 
 using System.Data;

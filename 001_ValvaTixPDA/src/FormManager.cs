@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using ValvaTix.PDA.Database;
 using ValvaTix.PDA.Interface;
 
 namespace ValvaTix.PDA
@@ -214,8 +213,22 @@ namespace ValvaTix.PDA
             // The message box is static and is shared by every FormManager and every static
             // confirmation method.
             tmpForm = MessageBox;
+            // Invoke needs a created handle: the message box (every Ask*), Configure (the
+            // connectivity poller) and Synchronization (the sync worker) get theirs here.
+            IntPtr handle = MessageBox.Handle;
+            handle = manager.Configure.Handle;
+            handle = manager.Synchronization.Handle;
 
             return manager;
+        }
+
+        /// <summary>
+        /// On desktop a form whose child takes the focus never raises its own GotFocus, so the
+        /// handler is raised when the form is shown as well.
+        /// </summary>
+        public static void RaiseGotFocusOnShow(Form form, EventHandler handler)
+        {
+            form.VisibleChanged += delegate(object sender, EventArgs e) { if (form.Visible) handler(sender, e); };
         }
         #endregion
 
@@ -410,10 +423,10 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskAlreadyMeasuredContador()
         {
-            // Each preference confirmation follows the same three-way rule: Ask shows an OK/Cancel
+            // Each preference confirmation follows the same three-way rule: Prompt shows an OK/Cancel
             // prompt, Allow returns true without a prompt, and any other state returns false,
             // showing an informational OK box in some cases.
-            if(Program.ManagerProfile.AskAlreadyMeasured == PreferenceStates.Ask) 
+            if(Program.ManagerProfile.AskAlreadyMeasured == PreferenceStates.Prompt) 
             {
                 // The dialog is shown through Invoke with ShowDialogDel, so it runs on the message
                 // box's own UI thread even when this method is called from elsewhere; the boxed
@@ -438,7 +451,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskOutOfRouteContador()
         {
-            if (Program.ManagerProfile.AskOutOfRoute == PreferenceStates.Ask)
+            if (Program.ManagerProfile.AskOutOfRoute == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "El contador seleccionado está fuera de la ruta ¿medirlo?", MessageBoxButtons.OKCancel);
@@ -462,7 +475,7 @@ namespace ValvaTix.PDA
             // This checks the AskOutOfRoute preference, the same setting used by
             // AskOutOfRouteContador, so a single profile value governs both jumping within the
             // route and measuring a meter outside it.
-            if (Program.ManagerProfile.AskOutOfRoute == PreferenceStates.Ask)
+            if (Program.ManagerProfile.AskOutOfRoute == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "El contador seleccionado no es el siguiente en la ruta. ¿Pasar a ese contador?", MessageBoxButtons.OKCancel);
@@ -483,7 +496,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskMeasureOutOfGoodRange()
         {
-            if (Program.ManagerProfile.AskTooHighMeasure == PreferenceStates.Ask)
+            if (Program.ManagerProfile.AskTooHighMeasure == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "La medida tomada es demasiado alta, ¿seguir de todas formas?", MessageBoxButtons.OKCancel);
@@ -504,7 +517,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskMeasureBelowLastMeasure()
         {
-            if (Program.ManagerProfile.AskTooLowMeasure == PreferenceStates.Ask)
+            if (Program.ManagerProfile.AskTooLowMeasure == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "La medida tomada es menor que la última medida, ¿seguir de todas formas?", MessageBoxButtons.OKCancel);
@@ -525,7 +538,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskGoToNextRoute()
         {
-            if (Program.ManagerProfile.GoToNextRoute == PreferenceStates.Ask)
+            if (Program.ManagerProfile.GoToNextRoute == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Pasar a siguiente ruta?", MessageBoxButtons.OKCancel);
@@ -547,7 +560,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskIncidence()
         {
-            if (Program.ManagerProfile.AskIncidence == PreferenceStates.Ask)
+            if (Program.ManagerProfile.AskIncidence == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Anotar incidencia de lectura?", MessageBoxButtons.OKCancel);
@@ -591,7 +604,7 @@ namespace ValvaTix.PDA
             if (Program.State == ApplicationStates.Measure) return true;
             else
             {
-                if (Program.ManagerProfile.GoToMeasureAfterScanner == PreferenceStates.Ask)
+                if (Program.ManagerProfile.GoToMeasureAfterScanner == PreferenceStates.Prompt)
                 {
                     DialogResult result = (DialogResult)MessageBox.Invoke(
                         MessageBox.ShowDialogDel, "¿Medir contador?", MessageBoxButtons.OKCancel);
@@ -609,7 +622,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskUpdateLecturas()
         {
-            if (Program.ManagerProfile.UpdateLecturas == PreferenceStates.Ask)
+            if (Program.ManagerProfile.UpdateLecturas == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Actualizar Lecturas?", MessageBoxButtons.OKCancel);
@@ -626,7 +639,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskUpdateContadores()
         {
-            if (Program.ManagerProfile.UpdateContadores == PreferenceStates.Ask)
+            if (Program.ManagerProfile.UpdateContadores == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Actualizar Contadores?", MessageBoxButtons.OKCancel);
@@ -643,7 +656,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskUpdateOperarios()
         {
-            if (Program.ManagerProfile.UpdateOperarios == PreferenceStates.Ask)
+            if (Program.ManagerProfile.UpdateOperarios == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Actualizar Operarios?", MessageBoxButtons.OKCancel);
@@ -660,7 +673,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskUpdateRutas()
         {
-            if (Program.ManagerProfile.UpdateRutas == PreferenceStates.Ask)
+            if (Program.ManagerProfile.UpdateRutas == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Actualizar rutas?", MessageBoxButtons.OKCancel);
@@ -677,7 +690,7 @@ namespace ValvaTix.PDA
         /// <returns></returns>
         public static bool AskUpdateOrdenRutas()
         {
-            if (Program.ManagerProfile.UpdateOrdenRutas == PreferenceStates.Ask)
+            if (Program.ManagerProfile.UpdateOrdenRutas == PreferenceStates.Prompt)
             {
                 DialogResult result = (DialogResult)MessageBox.Invoke(
                     MessageBox.ShowDialogDel, "¿Actualizar OrdenRutas?", MessageBoxButtons.OKCancel);

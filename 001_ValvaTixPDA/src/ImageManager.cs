@@ -1,4 +1,3 @@
-using ValvaTix.PDA.Database;
 using System.Drawing;
 
 namespace ValvaTix.PDA

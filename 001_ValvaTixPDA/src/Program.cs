@@ -50,6 +50,7 @@ namespace ValvaTix.PDA
 		/// Passed as a class, so the native call receives a reference and writes straight into this
 		/// instance.
 		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
 		public class SYSTEM_POWER_STATUS_EX {
 			public byte ACLineStatus;
 			public byte BatteryFlag;
@@ -211,7 +212,7 @@ namespace ValvaTix.PDA
 				// before that point.
 				if (connectivityDaemon == null) return false;
 				else
-					return (connectivityDaemon.Status == ConnectivityDaemon.ConnectivityStatus.Connected);
+					return (connectivityDaemon.Status == ConnectivityDaemon.ConnectivityStatus.Cradled);
 			}
 		}
 		
@@ -473,10 +474,10 @@ namespace ValvaTix.PDA
 			// Fixed screen coordinates: icon centred at (120, 294), percentage text centred below
 			// it at (120, 311).
 			GraphicsDrawer.DrawImage (icon, graphics, 120, 294,
-			                          DrawElementPosition.MiddleCenter, GraphicsDrawer.KeyColor);
+			                          DrawElementPosition.Center, GraphicsDrawer.KeyColor);
 			GraphicsDrawer.DrawString (LocalBattery + "%", graphics, 120, 311,
 			                           color, FormManager.Fonts.Tahoma10Bold,
-			                           DrawElementPosition.MiddleCenter, 38);
+			                           DrawElementPosition.Center, 38);
 		}
 		#endregion
 

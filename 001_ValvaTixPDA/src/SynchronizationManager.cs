@@ -12,7 +12,6 @@ using ValvaTix.PDA_CE.Database;
 
 using ElleRa.Utils.ConnectivityDaemon;
 using ElleRa.Utils.AtomicTimer;
-using ElleRa.UI;
 using System.Windows.Forms;
 
 namespace ValvaTix.PDA
@@ -104,7 +103,7 @@ namespace ValvaTix.PDA
         {
             get
             {
-                if (Program.connectivityDaemon.Status == ConnectivityDaemon.ConnectivityStatus.Connected)
+                if (Program.connectivityDaemon.Status == ConnectivityDaemon.ConnectivityStatus.Cradled)
                     return true;
                 return false;
             }
@@ -245,7 +244,7 @@ namespace ValvaTix.PDA
         public static void OnDeviceConnected(ConnectivityDaemon.ConnectivityStatus status)
         {
             // Only a change to Connected prompts the user, and only once someone has logged in.
-            if (status != ConnectivityDaemon.ConnectivityStatus.Connected)
+            if (status != ConnectivityDaemon.ConnectivityStatus.Cradled)
                 return;
 
             if (!Program.ManagerProfile.UserIdentified)

@@ -413,7 +413,7 @@ namespace ValvaTix.PDA.Drawing
             {
                 // The path is joined by plain concatenation, so AssemblyDirectory has to end with
                 // a separator.
-                return Misc.AssemblyDirectory + "images\\";
+                return Misc.AssemblyDirectory + "images" + System.IO.Path.DirectorySeparatorChar;
             }
         }
         

@@ -265,6 +265,7 @@ namespace ValvaTix.PDA.Interface
 			this.Text = "ConfiguracionForm";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			this.GotFocus += new System.EventHandler(this.ConfiguracionForm_GotFocus);
+			FormManager.RaiseGotFocusOnShow(this, this.ConfiguracionForm_GotFocus);
 			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.ConfiguracionForm_KeyUp);
 			this.ResumeLayout(false);
 		}
@@ -436,7 +437,7 @@ namespace ValvaTix.PDA.Interface
 			bool enableButton = true;
 
 			// Si no está conectado, pasamos el puntero de método con hablitar = false
-			if(status != ElleRa.Utils.ConnectivityDaemon.ConnectivityDaemon.ConnectivityStatus.Connected)
+			if(status != ElleRa.Utils.ConnectivityDaemon.ConnectivityDaemon.ConnectivityStatus.Cradled)
 				enableButton = false;
 
 			// Llamamos el delegado para habilitar o deshabilitar el botón
@@ -650,9 +651,9 @@ namespace ValvaTix.PDA.Interface
 
 			// Text is drawn before base.OnPaint, at fixed coordinates between the Defecto and Sync
 			// buttons.
-			GraphicsDrawer.DrawString("Bateria: ", e.Graphics, 108, 250, Color.Black, FormManager.Fonts.Arial10, DrawElementPosition.BottomRight, 50);
-			GraphicsDrawer.DrawString(Program.LocalBattery + "%", e.Graphics, 144, 250, battColor, FormManager.Fonts.Arial10, DrawElementPosition.BottomRight, 50);
-			GraphicsDrawer.DrawString(localTime, e.Graphics, 120, 268, Color.Black, FormManager.Fonts.Tahoma10Bold, DrawElementPosition.BottomRight, 80);
+			GraphicsDrawer.DrawString("Bateria: ", e.Graphics, 108, 250, Color.Black, FormManager.Fonts.Arial10, DrawElementPosition.Left, 50);
+			GraphicsDrawer.DrawString(Program.LocalBattery + "%", e.Graphics, 144, 250, battColor, FormManager.Fonts.Arial10, DrawElementPosition.Left, 50);
+			GraphicsDrawer.DrawString(localTime, e.Graphics, 120, 268, Color.Black, FormManager.Fonts.Tahoma10Bold, DrawElementPosition.Left, 80);
 
 			base.OnPaint(e);
 		}

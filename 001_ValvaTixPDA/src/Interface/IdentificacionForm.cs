@@ -140,6 +140,7 @@ namespace ValvaTix.PDA.Interface
             this.WindowState = FormWindowState.Maximized;
             this.LostFocus += new EventHandler(this.IdentificacionForm_LostFocus);
             this.GotFocus += new EventHandler(this.IdentificacionForm_GotFocus);
+            FormManager.RaiseGotFocusOnShow(this, this.IdentificacionForm_GotFocus);
             this.KeyUp += new KeyEventHandler(this.IdentificacionForm_KeyUp);
             this.ResumeLayout(false);
         }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ValvaTix.PDA.Drawing;
 using ValvaTix.PDA.Utils;
-using ElleRa.Utils_CE;
 
 
 namespace ValvaTix.PDA.Interface
@@ -150,6 +149,7 @@ namespace ValvaTix.PDA.Interface
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			this.LostFocus += new EventHandler(this.Leaving_LostFocus);
 			this.GotFocus += new EventHandler(this.Leaving_GotFocus);
+			FormManager.RaiseGotFocusOnShow(this, this.Leaving_GotFocus);
 			this.KeyUp += new KeyEventHandler(this.Leaving_KeyUp);
 			this.ResumeLayout(false);
 		}

@@ -317,6 +317,7 @@ namespace ValvaTix.PDA.Interface {
 			this.Text = "MedirForm";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			this.GotFocus += new System.EventHandler( this.MedirForm_GotFocus );
+			FormManager.RaiseGotFocusOnShow(this, this.MedirForm_GotFocus);
 			this.KeyUp += new System.Windows.Forms.KeyEventHandler( this.MedirForm_KeyUp );
 			this.ResumeLayout( false );
 

@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using ValvaTix.PDA.Drawing;
 using ValvaTix.PDA.Utils;
-using ValvaTix.PDA.FormManager;
-using ValvaTix.PDA.Program;
-using ValvaTix.PDA.Controls;
-using ValvaTix.PDA.Interface.Parents;
+using Fonts = ValvaTix.PDA.FormManager.Fonts;
+using static ValvaTix.PDA.Program;
 
 namespace ValvaTix.PDA.Interface
 {

@@ -96,9 +96,9 @@ namespace ValvaTix.PDA.Interface
 		{
 			Program.PaintBatteryInfo(e.Graphics);
 			GraphicsDrawer.DrawString
-				("Password antiguo", e.Graphics, 120, 85, Color.Black, FormManager.Fonts.Arial12, DrawElementPosition.CenterHorizontally);
+				("Password antiguo", e.Graphics, 120, 85, Color.Black, FormManager.Fonts.Arial12, DrawElementPosition.Center);
 			GraphicsDrawer.DrawString
-				("Password nuevo", e.Graphics, 120, 185, Color.Black, FormManager.Fonts.Arial12, DrawElementPosition.CenterHorizontally);
+				("Password nuevo", e.Graphics, 120, 185, Color.Black, FormManager.Fonts.Arial12, DrawElementPosition.Center);
 
             base.OnPaint(e);
 		}
@@ -290,6 +290,7 @@ namespace ValvaTix.PDA.Interface
             this.Text = "PasswordChanging";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.GotFocus += new System.EventHandler(this.PasswordChanging_GotFocus);
+            FormManager.RaiseGotFocusOnShow(this, this.PasswordChanging_GotFocus);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.PasswordChanging_KeyUp);
             this.ResumeLayout(false);
 

@@ -201,8 +201,8 @@ namespace ValvaTix.PDA.Interface
 			Program.PaintBatteryInfo(e.Graphics);
 			// The route's progress text is right-aligned ending at x=210, and the route name is
 			// right-aligned ending at x=95, both on the y=274 baseline below the meter panel.
-			GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.ShowingInfo, e.Graphics, 210, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.RightBottom, 55);
-			GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.RouteName + " : ", e.Graphics, 95, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.RightBottom, 175);
+			GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.ShowingInfo, e.Graphics, 210, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Left, 55);
+			GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.RouteName + " : ", e.Graphics, 95, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Left, 175);
 			base.OnPaint(e);
 		}
 
@@ -776,6 +776,7 @@ namespace ValvaTix.PDA.Interface
 			this.Text = "RutaForm";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			this.GotFocus += new System.EventHandler(this.RutaForm_GotFocus);
+			FormManager.RaiseGotFocusOnShow(this, this.RutaForm_GotFocus);
 			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.RutaForm_KeyUp);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.RutaForm_KeyDown);
 			this.panel1.ResumeLayout(false);

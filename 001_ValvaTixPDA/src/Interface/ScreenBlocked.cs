@@ -102,6 +102,7 @@ namespace ValvaTix.PDA.Interface
             this.WindowState = FormWindowState.Maximized;
             this.LostFocus += new EventHandler(this.ScreenBlocked_LostFocus);
             this.GotFocus += new EventHandler(this.ScreenBlocked_GotFocus);
+            FormManager.RaiseGotFocusOnShow(this, this.ScreenBlocked_GotFocus);
             this.KeyUp += new KeyEventHandler(this.ScreenBlocked_KeyUp);
             this.ResumeLayout(false);
         }

@@ -252,7 +252,6 @@ namespace ValvaTix.PDA.Interface
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SelectForm));
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.menuSalir = new System.Windows.Forms.MenuItem();
             this.menuOk = new System.Windows.Forms.MenuItem();
@@ -316,7 +315,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtConfiguracion.EmptyBackground = false;
             this.rbtConfiguracion.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
             this.rbtConfiguracion.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtConfiguracion.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtConfiguracion.ImageToShow")));
             this.rbtConfiguracion.KeyColor = System.Drawing.Color.Empty;
             this.rbtConfiguracion.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtConfiguracion.LineWidth = 4;
@@ -336,7 +334,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtRuta.EmptyBackground = false;
             this.rbtRuta.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
             this.rbtRuta.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtRuta.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtRuta.ImageToShow")));
             this.rbtRuta.KeyColor = System.Drawing.Color.Empty;
             this.rbtRuta.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtRuta.LineWidth = 4;
@@ -356,7 +353,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtMedir.EmptyBackground = false;
             this.rbtMedir.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
             this.rbtMedir.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtMedir.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtMedir.ImageToShow")));
             this.rbtMedir.KeyColor = System.Drawing.Color.Empty;
             this.rbtMedir.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtMedir.LineWidth = 4;
@@ -386,6 +382,7 @@ namespace ValvaTix.PDA.Interface
             this.Text = "SelectForm";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.GotFocus += new System.EventHandler(this.SelectForm_GotFocus);
+            FormManager.RaiseGotFocusOnShow(this, this.SelectForm_GotFocus);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.SelectForm_KeyUp);
             this.ResumeLayout(false);
 

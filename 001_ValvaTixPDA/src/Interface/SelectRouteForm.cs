@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 
-using ElleRa.Utils.Drawing;
 using ElleRa.Utils.Misc;
 
 using ValvaTix.PDA.Utils;
@@ -188,7 +187,7 @@ namespace ValvaTix.PDA.Interface
             Program.PaintBatteryInfo(e.Graphics);
             // The page counter text comes from ShowingInfo and is centred at x 120, half of the
             // 240 px screen width.
-            GraphicsDrawer.DrawString("Mostrando rutas : " + Program.ManagerRoute.ShowingInfo, e.Graphics, 120, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.TopCenter, 235);
+            GraphicsDrawer.DrawString("Mostrando rutas : " + Program.ManagerRoute.ShowingInfo, e.Graphics, 120, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Center, 235);
 
             base.OnPaint(e);
         }
@@ -593,7 +592,6 @@ namespace ValvaTix.PDA.Interface
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ValvaTix.PDA.Interface.SelectRouteForm));
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.menuSalir = new System.Windows.Forms.MenuItem();
             this.panel1 = new System.Windows.Forms.Panel();
@@ -640,7 +638,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtTotalEnd.DisabledImage = null;
             this.rbtTotalEnd.EmptyBackground = false;
             this.rbtTotalEnd.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtTotalEnd.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtTotalEnd.ImageToShow")));
             this.rbtTotalEnd.KeyColor = System.Drawing.Color.Lime;
             this.rbtTotalEnd.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtTotalEnd.LineWidth = 2;
@@ -659,7 +656,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtBigForward.DisabledImage = null;
             this.rbtBigForward.EmptyBackground = false;
             this.rbtBigForward.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtBigForward.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtBigForward.ImageToShow")));
             this.rbtBigForward.KeyColor = System.Drawing.Color.Lime;
             this.rbtBigForward.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtBigForward.LineWidth = 2;
@@ -678,7 +674,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtIncForward.DisabledImage = null;
             this.rbtIncForward.EmptyBackground = false;
             this.rbtIncForward.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtIncForward.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtIncForward.ImageToShow")));
             this.rbtIncForward.KeyColor = System.Drawing.Color.Lime;
             this.rbtIncForward.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtIncForward.LineWidth = 2;
@@ -698,7 +693,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtIncBack.DisabledImage = null;
             this.rbtIncBack.EmptyBackground = false;
             this.rbtIncBack.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtIncBack.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtIncBack.ImageToShow")));
             this.rbtIncBack.KeyColor = System.Drawing.Color.Lime;
             this.rbtIncBack.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtIncBack.LineWidth = 2;
@@ -718,7 +712,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtBigBack.DisabledImage = null;
             this.rbtBigBack.EmptyBackground = false;
             this.rbtBigBack.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtBigBack.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtBigBack.ImageToShow")));
             this.rbtBigBack.KeyColor = System.Drawing.Color.Lime;
             this.rbtBigBack.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtBigBack.LineWidth = 2;
@@ -737,7 +730,6 @@ namespace ValvaTix.PDA.Interface
             this.rbtTotalIni.DisabledImage = null;
             this.rbtTotalIni.EmptyBackground = false;
             this.rbtTotalIni.ForeColor = System.Drawing.SystemColors.Control;
-            this.rbtTotalIni.ImageToShow = ((System.Drawing.Image)(resources.GetObject("rbtTotalIni.ImageToShow")));
             this.rbtTotalIni.KeyColor = System.Drawing.Color.Lime;
             this.rbtTotalIni.LineColor = System.Drawing.SystemColors.Highlight;
             this.rbtTotalIni.LineWidth = 2;
@@ -799,6 +791,7 @@ namespace ValvaTix.PDA.Interface
             this.Text = "SelectRouteForm";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.GotFocus += new System.EventHandler(this.SelectRouteForm_GotFocus);
+            FormManager.RaiseGotFocusOnShow(this, this.SelectRouteForm_GotFocus);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.SelectRouteForm_KeyUp);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SelectRouteForm_KeyDown);
             this.panel1.ResumeLayout(false);

@@ -185,6 +185,7 @@ namespace ValvaTix.PDA.Interface
 			this.TopMost = true;
 			this.WindowState = FormWindowState.Maximized;
 			this.GotFocus += new EventHandler(this.SynchronizationConfigurationForm_GotFocus);
+			FormManager.RaiseGotFocusOnShow(this, this.SynchronizationConfigurationForm_GotFocus);
 			this.KeyUp += new KeyEventHandler(this.SynchronizationConfigurationForm_KeyUp);
 			this.ResumeLayout(false);
 		}
@@ -289,17 +290,17 @@ namespace ValvaTix.PDA.Interface
 			const int labelHeightIncrement = 41;
 			Color labelColor = Color.Black;
 		
-			GraphicsDrawer.DrawString("Actualizar Lecturas", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.MiddleRight, labelWidth);
+			GraphicsDrawer.DrawString("Actualizar Lecturas", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.Left, labelWidth);
 			labelLocationY += labelHeightIncrement;
-			GraphicsDrawer.DrawString("Actualizar Contadores", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.MiddleRight, labelWidth);
+			GraphicsDrawer.DrawString("Actualizar Contadores", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.Left, labelWidth);
 			labelLocationY += labelHeightIncrement;
-			GraphicsDrawer.DrawString("Actualizar Operarios", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.MiddleRight, labelWidth);
+			GraphicsDrawer.DrawString("Actualizar Operarios", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.Left, labelWidth);
 			labelLocationY += labelHeightIncrement;
-			GraphicsDrawer.DrawString("Actualizar Rutas", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.MiddleRight, labelWidth);
+			GraphicsDrawer.DrawString("Actualizar Rutas", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.Left, labelWidth);
 			labelLocationY += labelHeightIncrement;
-			GraphicsDrawer.DrawString("Actualizar OrdenRutas", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.MiddleRight, labelWidth);
-			GraphicsDrawer.DrawString("Servidor de sincronización", e.Graphics, 5, 223, labelColor, labelFont, DrawElementPosition.MiddleLeft, 230);
-			GraphicsDrawer.DrawString("Puerto de sincronización", e.Graphics, 170, 270, labelColor, labelFont, DrawElementPosition.MiddleRight, 160);
+			GraphicsDrawer.DrawString("Actualizar OrdenRutas", e.Graphics, labelLocationX, labelLocationY, labelColor, labelFont, DrawElementPosition.Left, labelWidth);
+			GraphicsDrawer.DrawString("Servidor de sincronización", e.Graphics, 5, 223, labelColor, labelFont, DrawElementPosition.Right, 230);
+			GraphicsDrawer.DrawString("Puerto de sincronización", e.Graphics, 170, 270, labelColor, labelFont, DrawElementPosition.Left, 160);
 			
 			// The separator at y = 210 falls between the last toggle, which ends at 205, and the
 			// server label at 223.

@@ -119,6 +119,7 @@ namespace ValvaTix.PDA.Interface
             this.Text = "SyncronizationForm";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.GotFocus += new System.EventHandler(this.SynchronizationForm_GotFocus);
+            FormManager.RaiseGotFocusOnShow(this, this.SynchronizationForm_GotFocus);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.SynchronizationForm_KeyUp);
             this.ResumeLayout(false);
         }

@@ -7,7 +7,7 @@ using ValvaTix.PDA;
 using ValvaTix.PDA.Drawing;
 using ValvaTix.PDA.Synchronization;
 using ValvaTix.PDA.Utils;
-using ValvaTix.PDA.FormManager;
+using Fonts = ValvaTix.PDA.FormManager.Fonts;
 
 namespace ValvaTix.PDA.Interface
 {
@@ -219,7 +219,7 @@ namespace ValvaTix.PDA.Interface
 
         private void Cancel_Click(object sender, EventArgs e)
         {
-            if (FormManager.FormManager.AskCancelSynchronization())
+            if (FormManager.AskCancelSynchronization())
             {
                 // Aborts only after the user confirms the prompt.
                 Program.ManagerSynchronization.AbortSynchronization();
@@ -258,7 +258,7 @@ namespace ValvaTix.PDA.Interface
             if (Program.ManagerSynchronization.Synchronizing)
             {
                 String msgdone = Program.ManagerSynchronization.OperationsDone;
-                GraphicsDrawer.DrawString("Realizando operaciones", g, 2, 9, this.stringsColor, this.stringsFont, DrawElementPosition.LeftTop, 130);
+                GraphicsDrawer.DrawString("Realizando operaciones", g, 2, 9, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
                 soloX = 4;
                 // Each ';'-separated entry takes one 16 px row, starting at y = 26 (10 + 16). A
                 // trailing ';' yields an empty last entry that still takes a row.
@@ -271,29 +271,29 @@ namespace ValvaTix.PDA.Interface
                     // so a name that is a substring of a finished step is also struck out.
                     if (msgdone.IndexOf(item) != -1)
                     {
-                        GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFontDone, DrawElementPosition.LeftTop, 130);
+                        GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFontDone, DrawElementPosition.Right, 130);
                     }
                     else
                     {
-                        GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFont, DrawElementPosition.LeftTop, 130);
+                        GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
                     }
                 }
             }
             else
             {
-                GraphicsDrawer.DrawString("Operaciones a realizar", g, 2, 9, this.stringsColor, this.stringsFont, DrawElementPosition.LeftTop, 130);
+                GraphicsDrawer.DrawString("Operaciones a realizar", g, 2, 9, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
                 soloX = 4;
                 String[] operaciones = msg.Split(new char[] { ';' });
                 for (int i = 0; i < operaciones.Length; i++)
                 {
                     soloY += suma;
                     String item = operaciones[i];
-                    GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFont, DrawElementPosition.LeftTop, 130);
+                    GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
                 }
             }
             // Drawn at a fixed y of 112, so from the seventh entry on (y = 10 + 7*16 = 122) the
             // list runs past the server line towards the log box at y = 126.
-            GraphicsDrawer.DrawString(Program.ManagerProfile.SynchronizationServer + ":" + Program.ManagerProfile.SynchronizationPort, g, 4, 112, this.stringsColor, Fonts.Arial12, DrawElementPosition.LeftTop, 230);
+            GraphicsDrawer.DrawString(Program.ManagerProfile.SynchronizationServer + ":" + Program.ManagerProfile.SynchronizationPort, g, 4, 112, this.stringsColor, Fonts.Arial12, DrawElementPosition.Right, 230);
         }
         /// <summary>
         /// Salir lleva a Configuracion, lo mismo da precionar ESC

@@ -1,6 +1,4 @@
 #region Using directives
-using ValvaTix.PDA.Collections;
-using ValvaTix.PDA.Database;
 #endregion
 
 namespace ValvaTix.PDA.Synchronization

@@ -1,7 +1,5 @@
 #region Using directives
 
-using ValvaTix.PDA.Collections;
-using ValvaTix.PDA.Database;
 #endregion
 
 namespace ValvaTix.PDA.Synchronization

@@ -5,9 +5,6 @@ using System.Net.Sockets;
 using System.IO;
 using ValvaTix.PDA;
 using ValvaTix.PDA.DataModel;
-using ElleRa.Utils_CE.Controls;
-using Microsoft.WindowsCE;
-using Microsoft.WindowsCE.Forms;
 
 namespace ValvaTix.PDA.Synchronization
 {

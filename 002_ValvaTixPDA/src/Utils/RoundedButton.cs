@@ -367,7 +367,7 @@ namespace ValvaTix.PDA.Utils
 				if(this.imageToShow != null)
 				{
 					GraphicsDrawer.DrawString(this.Text, grf, x, middleH, TextColor, this.Font, 
-						DrawElementPosition.CenterLeft, (int)((this.Width - imWidth) * 0.95));
+						DrawElementPosition.Right, (int)((this.Width - imWidth) * 0.95));
 				}
 				else
 				{

@@ -41,9 +41,9 @@ namespace ElleRa.Utils.Misc
 			// The calling assembly here is this library itself, since the property getter calls
 			// this method.
 			string loc = Path.GetDirectoryName(
-				Assembly.GetCallingAssembly().GetName().CodeBase);
-			// The trailing backslash lets callers append a file name directly.
-			return loc + @"\";
+				Assembly.GetCallingAssembly().Location);
+			// The trailing separator lets callers append a file name directly.
+			return loc + Path.DirectorySeparatorChar;
 		}
 
 		/// <summary>
