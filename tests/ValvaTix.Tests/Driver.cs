@@ -126,5 +126,20 @@ namespace ValvaTix.Tests
 		public static bool Asking { get { return Ui(() => FormManager.MessageBox.Visible); } }
 
 		public static Form Current { get { return Ui(() => Program.ManagerForm.CurrentForm); } }
+
+		/// <summary>Types the login on the login screen and presses Entrar.</summary>
+		public static void Enter(string login)
+		{
+			Form form = Program.ManagerForm.Login;
+			Ui(() => ((TextBox)Get(form, "txbOperario")).Text = login);
+			Press(form, "rbt2");
+		}
+
+		/// <summary>From the login screen or the main menu, logs the seeded operator in: the main menu shows.</summary>
+		public static void LogIn()
+		{
+			if (Current == Program.ManagerForm.Login) Enter("987");
+			WaitFor(() => Current == Program.ManagerForm.Select);
+		}
 	}
 }

@@ -22,5 +22,22 @@ namespace ValvaTix.Tests
 			Assert.Equal(ApplicationStates.Login, Program.State);
 			Assert.Same(Program.ManagerForm.Login, Current);
 		}
+
+		[Fact]
+		public void J02_LoginRefusesUnknownThenAcceptsSeededOperator()
+		{
+			Form login = Program.ManagerForm.Login;
+			foreach (string wrong in new[] { "", "nadie" })
+			{
+				Enter(wrong);
+				Assert.True((bool)Get(login, "onError"));
+				Assert.False(Ui(() => ((Control)Get(login, "rbt2")).Enabled));
+				Assert.Same(login, Current);
+				WaitFor(() => !(bool)Get(login, "onError"));
+			}
+			Enter("987");
+			Assert.Same(Program.ManagerForm.Select, Current);
+			Assert.Equal(ApplicationStates.Select, Program.State);
+		}
 	}
 }
