@@ -34,6 +34,16 @@ namespace ValvaTix.Tests
 		public static readonly string Dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
 		public const int CentralPort = 47090;
 		static Thread main;
+		static readonly System.Collections.Concurrent.BlockingCollection<string> typed = new System.Collections.Concurrent.BlockingCollection<string>();
+
+		/// <summary>The program's standard input, where the scanner stand-in reads its barcodes.</summary>
+		class Input : TextReader
+		{
+			public override string ReadLine() { return typed.Take(); }
+		}
+
+		/// <summary>A barcode read by the scanner: a line on the program's standard input.</summary>
+		public static void Scan(string barcode) { typed.Add(barcode); }
 
 		public static void Start()
 		{
@@ -48,9 +58,10 @@ namespace ValvaTix.Tests
 				Sql("INSERT INTO Contador VALUES (" + n + ", 'Abonado " + n + "', 'Calle " + n + "', 1000, '2024-01-01 00:00:00', 20, 5, 50, -1, 'S" + n + "', 5, 50)");
 			Sql("INSERT INTO OrdenRuta VALUES (0, 101, 1)", "INSERT INTO OrdenRuta VALUES (1, 103, 1)", "INSERT INTO OrdenRuta VALUES (2, 102, 1)",
 				"INSERT INTO OrdenRuta VALUES (0, 201, 2)", "INSERT INTO OrdenRuta VALUES (1, 202, 2)", "INSERT INTO OrdenRuta VALUES (2, 203, 2)");
+			Console.SetIn(new Input());
 			main = new Thread(() => typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
 			main.Start();
-			WaitFor(() => Program.ManagerForm != null && Ui(() => Program.ManagerForm.Login.Visible), 60);
+			WaitFor(() => Program.ManagerForm != null && Program.ManagerForm.Login.IsHandleCreated && Ui(() => Program.ManagerForm.Login.Visible), 60);
 		}
 
 		/// <summary>Runs statements on the program's database file.</summary>
@@ -71,10 +82,10 @@ namespace ValvaTix.Tests
 
 		public static bool Ended { get { return !main.IsAlive; } }
 
-		public static void Ui(Action action) { FormManager.MessageBox.Invoke(action); }
-		public static T Ui<T>(Func<T> f) { return (T)FormManager.MessageBox.Invoke(f); }
+		public static void Ui(Action action) { Program.ManagerForm.Login.Invoke(action); }
+		public static T Ui<T>(Func<T> f) { return (T)Program.ManagerForm.Login.Invoke(f); }
 		/// <summary>Starts an action that may open a modal question, and returns at once.</summary>
-		public static void Post(Action action) { FormManager.MessageBox.BeginInvoke(action); }
+		public static void Post(Action action) { Program.ManagerForm.Login.BeginInvoke(action); }
 
 		public static void WaitFor(Func<bool> condition, int seconds = 10)
 		{

@@ -150,7 +150,10 @@ namespace ValvaTix.PDA.Interface
 
             // Blocks until Aceptar or Cancelar sets DialogResult; the slide timer keeps ticking
             // inside the modal loop.
-            return base.ShowDialog();
+            DialogResult result = base.ShowDialog();
+            // Mono destroys the handle when the modal loop ends; every Ask* invokes on this form.
+            CreateHandle();
+            return result;
         }
 
         private void timer_Tick(object sender, EventArgs e)
