@@ -301,6 +301,9 @@ namespace ValvaTix.PDA
             {
                 form = Exiting;
             }
+            // On desktop Show does nothing to a form already shown (the login under the menu):
+            // hidden first, it comes to the front with its GotFocus handlers, as on CF.
+            if (form.Visible && form != CurrentForm) form.Hide();
             form.Show();
         }
         #endregion
