@@ -817,8 +817,8 @@ namespace ValvaTix.PDA
                 {
                     contadorRow = ContadorTable[i];
                     // Only meters that have a reading are edited. Only those rows become Modified,
-                    // so the Update below sends just them.
-                    if (contadorRow.fk_lecturaActual != -1)
+                    // so the Update below sends just them. Rows deleted by the same sync are skipped.
+                    if (contadorRow.RowState != DataRowState.Deleted && contadorRow.fk_lecturaActual != -1)
                     {
                         contadorRow.BeginEdit();
                         contadorRow.fk_lecturaActual = -1;
