@@ -425,9 +425,9 @@ namespace ValvaTix.PDA
             }
             catch (SynchonizationException e)
             {
-                // Only an exception tagged with the UID of the current run is reported and rolled
-                // back. Reset sets currentSyncUID to -1, so after AbortSynchronization any later
-                // exception from that run leaves the thread without events or rollback.
+                // Only an exception tagged with the UID of the current run is reported. Reset sets
+                // currentSyncUID to -1, so after AbortSynchronization any later exception from that
+                // run leaves the thread without events, rolling back what it had received.
                 if (e.SyncUID == CurrentSyncUID)
                 {
                     this.synchronizing = false;
@@ -452,11 +452,13 @@ namespace ValvaTix.PDA
                 }
                 else
                 {
+                    this.RejectTableChanges();
                     return;
                 }
             }
             catch (ThreadAbortException)
             {
+                this.RejectTableChanges();
                 return;
             }
             catch (Exception e)
