@@ -26,6 +26,7 @@ namespace ValvaTix.Tests
 		static void OpenSync()
 		{
 			WaitFor(() => Program.ManagerSynchronization.SynchronizationAvailable); // its first notice, before anyone logs in
+			if (Current == Program.ManagerForm.Measure) Key(Current, Keys.F1); // left there by a scan (J11)
 			LogIn();
 			Ui(() => { Program.ManagerProfile.SynchronizationServer = "127.0.0.1"; Program.ManagerProfile.SynchronizationPort = CentralPort; Program.ManagerProfile.AcceptChanges(); });
 			Form conf = Program.ManagerForm.Configure;
