@@ -19,6 +19,8 @@ namespace ValvaTix.Tests
 			Program.Scanner.DatoLeido -= listener;
 			Assert.True(Ui(() => FormManager.MessageBox.IsHandleCreated));
 			Assert.Equal(12345, Ui(() => ((ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.ContadorRow)Get(Program.ManagerForm.Measure, "contadorRow")).NumContador));
+			Key(Program.ManagerForm.Measure, System.Windows.Forms.Keys.F1);
+			WaitFor(() => Current == Program.ManagerForm.Select);
 		}
 	}
 }
