@@ -369,10 +369,10 @@ namespace ValvaTix.PDA
 			
 			PowerAPI.SetBackLightPower (false);
 			
-			// Exit, a pump of pending messages, then Exit again, so windows opened or left open
-			// while the first Exit was processed are also closed.
+			// Exit twice, so windows opened or left open while the first Exit was processed are
+			// also closed. No DoEvents in between: on Mono it swallows the quit message and Run
+			// never returns.
 			Application.Exit ();
-			Application.DoEvents ();
 			Application.Exit ();
 		}
 		#endregion
