@@ -664,8 +664,10 @@ namespace ValvaTix.PDA.Interface
 			{
 				Program.ManagerProfile.ReturnToDefaults();
 				// After restoring defaults the buttons are reloaded from the profile, which also
-				// reapplies the permission to edit.
+				// reapplies the permission to edit, and the routes stop showing measured meters
+				// unless the default allows it (as NewSession does).
 				ButtonStatesFromProfile();
+				Program.ManagerRoute.ShowMeasuredContador(Program.ManagerProfile.ShowMeasuredContador == PreferenceStates.Allow);
 				this.Refresh();
 			}
 		}
