@@ -143,6 +143,9 @@ namespace ValvaTix.PDA.Interface
                 rbtCancel.Visible = true;
             }
 
+            // A question answered before its slide ended leaves its timer running: stopped here,
+            // or it would dispose this one and then fail on the null field.
+            if (timer != null) timer.Dispose();
             timer = new Timer();
             timer.Interval = 10;
             timer.Tick += new EventHandler(timer_Tick);
