@@ -302,9 +302,12 @@ namespace ValvaTix.PDA
                 form = Exiting;
             }
             // On desktop Show does nothing to a form already shown (the login under the menu):
-            // hidden first, it comes to the front with its GotFocus handlers, as on CF.
+            // hidden first, it raises its GotFocus handlers, as on CF. Without a window manager a
+            // form shown again is neither raised nor given the focus: both done here.
             if (form.Visible && form != CurrentForm) form.Hide();
             form.Show();
+            form.BringToFront();
+            if (form.ActiveControl != null) form.ActiveControl.Focus(); else form.Focus();
         }
         #endregion
         #endregion
