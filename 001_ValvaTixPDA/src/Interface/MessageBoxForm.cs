@@ -89,6 +89,9 @@ namespace ValvaTix.PDA.Interface
             // The delegate signature selects the two-argument ShowDialog overload, not the base
             // one.
             ShowDialogDel = new ShowDialogDelegate(this.ShowDialog);
+            // Without a window manager a question would open under the forms shown since this one
+            // was created: brought to the front each time it shows.
+            this.VisibleChanged += delegate(object sender, EventArgs e) { if (Visible) BringToFront(); };
         }
 
         #region [=====[Eventos:]=====]
@@ -156,6 +159,8 @@ namespace ValvaTix.PDA.Interface
             DialogResult result = base.ShowDialog();
             // Mono destroys the handle when the modal loop ends; every Ask* invokes on this form.
             CreateHandle();
+            // Nor does it give the focus back to the screen under the question: keys went nowhere.
+            if (ManagerForm != null && ManagerForm.CurrentForm != null) ManagerForm.ShowForm();
             return result;
         }
 
