@@ -23,7 +23,8 @@ namespace ValvaTix.Tests
 			return Convert.ToBase64String(SHA1.Create().ComputeHash(Encoding.ASCII.GetBytes(password)));
 		}
 
-		static void Type(Form form, string box, string text) { Ui(() => ((TextBox)Get(form, box)).Text = text); }
+		/// <summary>Taps the box and types the text in it.</summary>
+		static void Type(Form form, string box, string text) { Ui(() => { TextBox b = (TextBox)Get(form, box); b.Focus(); b.Text = text; }); }
 
 		/// <summary>Raises a form's timer handler as its tick does; it may open the low battery alert.</summary>
 		static void Tick(Form form, string handler)
@@ -214,6 +215,7 @@ namespace ValvaTix.Tests
 				SetBattery(10);
 				Tick(select, "TimerTick");
 				Assert.Equal("BATERIA BAJA", Answer(true));
+				Assert.True(Ui(() => select.ContainsFocus));   // its keys work again
 			}
 			finally
 			{
