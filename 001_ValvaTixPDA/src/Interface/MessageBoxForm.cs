@@ -160,7 +160,8 @@ namespace ValvaTix.PDA.Interface
             // Mono destroys the handle when the modal loop ends; every Ask* invokes on this form.
             CreateHandle();
             // Nor does it give the focus back to the screen under the question: keys went nowhere.
-            if (ManagerForm != null && ManagerForm.CurrentForm != null) ManagerForm.ShowForm();
+            Form under = ManagerForm != null ? ManagerForm.CurrentForm : null;
+            if (under != null && under.Visible) ManagerForm.ShowForm(under);
             return result;
         }
 
