@@ -178,11 +178,10 @@ namespace ValvaTix.Tests
 				Assert.Contains("PreguntarFueraRuta : Allow", PreferencesDat);
 				Press(conf, "rbtDefecto");
 				Answer(true);
-				Ui(() => { });   // the click goes on once the question is closed
+				WaitFor(() => !(bool)showMeasured.GetValue(null), 3);   // the click goes on once the question is closed
 				foreach (string key in keys)
 					Assert.Contains(key + " : Prompt", PreferencesDat);
 				Assert.Equal(0, Ui(() => ((ValvaTix.PDA.Utils.RoundButtonMultiState)Get(conf, "rmsFueraRuta")).State));
-				Assert.False((bool)showMeasured.GetValue(null));
 				Assert.Matches(@"^\d\d:\d\d:\d\d$", (string)Get(conf, "localTime"));
 			}
 			finally
@@ -215,6 +214,7 @@ namespace ValvaTix.Tests
 				SetBattery(10);
 				Tick(select, "TimerTick");
 				Assert.Equal("BATERIA BAJA", Answer(true));
+				WaitFor(() => !Program.AlertShown);   // the timer's tick has ended
 				Assert.True(Ui(() => select.ContainsFocus));   // its keys work again
 			}
 			finally
@@ -246,6 +246,7 @@ namespace ValvaTix.Tests
 			}
 			finally
 			{
+				WaitFor(() => !Program.AlertShown);
 				Program.ManagerProfile.BatteryMediumLevel = 50;
 				Program.ManagerProfile.BatteryLowLevel = 15;
 				SetBattery(null);
