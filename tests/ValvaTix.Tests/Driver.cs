@@ -130,7 +130,8 @@ namespace ValvaTix.Tests
 			WaitFor(() => Ui(() => box.Visible));
 			string text = Ui(() => ((TextBox)Get(box, "textBox")).Text);
 			Call(box, ok ? "Aceptar" : "Cancelar");
-			WaitFor(() => Ui(() => !box.Visible));
+			// On Mono calls queued right after the answer may still run in the question's own loop.
+			WaitFor(() => Ui(() => !box.Visible && !box.Modal));
 			return text;
 		}
 

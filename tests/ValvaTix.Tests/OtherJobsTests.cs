@@ -26,17 +26,6 @@ namespace ValvaTix.Tests
 		/// <summary>Taps the box and types the text in it.</summary>
 		static void Type(Form form, string box, string text) { Ui(() => { TextBox b = (TextBox)Get(form, box); b.Focus(); b.Text = text; }); }
 
-		/// <summary>
-		/// Answers the question, then waits for the code that asked to go on: on Mono calls queued
-		/// right after the answer may still run in the question's own loop.
-		/// </summary>
-		static string Reply(bool ok)
-		{
-			string text = Answer(ok);
-			WaitFor(() => Ui(() => !FormManager.MessageBox.Modal));
-			return text;
-		}
-
 		/// <summary>Raises a form's timer handler as its tick does; it may open the low battery alert.</summary>
 		static void Tick(Form form, string handler)
 		{
@@ -185,10 +174,10 @@ namespace ValvaTix.Tests
 				Assert.True(obeyed);
 
 				Press(conf, "rbtDefecto");
-				Assert.Equal("¿Restaurar valores por defecto?", Reply(false));
+				Assert.Equal("¿Restaurar valores por defecto?", Answer(false));
 				Assert.Contains("PreguntarFueraRuta : Allow", PreferencesDat);
 				Press(conf, "rbtDefecto");
-				Reply(true);
+				Answer(true);
 				foreach (string key in keys)
 					Assert.Contains(key + " : Prompt", PreferencesDat);
 				Assert.Equal(0, Ui(() => ((ValvaTix.PDA.Utils.RoundButtonMultiState)Get(conf, "rmsFueraRuta")).State));
@@ -224,7 +213,7 @@ namespace ValvaTix.Tests
 				Assert.False(Asking);
 				SetBattery(10);
 				Tick(select, "TimerTick");
-				Assert.Equal("BATERIA BAJA", Reply(true));
+				Assert.Equal("BATERIA BAJA", Answer(true));
 				Assert.True(Ui(() => select.ContainsFocus));   // its keys work again
 			}
 			finally
@@ -252,7 +241,7 @@ namespace ValvaTix.Tests
 					Tick(select, "TimerTick");
 					Assert.Equal(levels[i] == 30, Asking);
 				}
-				Assert.Equal("BATERIA BAJA", Reply(true));
+				Assert.Equal("BATERIA BAJA", Answer(true));
 			}
 			finally
 			{
