@@ -134,7 +134,6 @@ namespace ValvaTix.PDA.Interface
 			this.Text = "IncidenceForm";
 			this.WindowState = FormWindowState.Maximized;
 			this.GotFocus += new EventHandler(this.IncidenceForm_GotFocus);
-			this.GotFocus += new EventHandler(this.IncidenceForm_GotFocus);
 			FormManager.RaiseGotFocusOnShow(this, this.IncidenceForm_GotFocus);
 			this.KeyUp += new KeyEventHandler(this.IncidenceForm_KeyUp);
 			this.ResumeLayout(false);
@@ -183,6 +182,7 @@ namespace ValvaTix.PDA.Interface
 			this.txbTexto.Text = string.Empty;
 			this.rbt2.Enabled = false;
 			base.Show();
+			this.BringToFront();
 			this.tnbCodigo.Focus();
 		}
 

@@ -200,9 +200,13 @@ namespace ValvaTix.PDA.Interface
 		{
 			Program.PaintBatteryInfo(e.Graphics);
 			// The route's progress text is right-aligned ending at x=210, and the route name is
-			// right-aligned ending at x=95, both on the y=274 baseline below the meter panel.
-			GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.ShowingInfo, e.Graphics, 210, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Left, 55);
-			GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.RouteName + " : ", e.Graphics, 95, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Left, 175);
+			// right-aligned ending at x=95, both on the y=274 baseline below the meter panel. A
+			// synchronization may delete the followed route while this form is still shown.
+			if (Program.ManagerRoute.RouteFollowed != null)
+			{
+				GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.ShowingInfo, e.Graphics, 210, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Left, 55);
+				GraphicsDrawer.DrawString(Program.ManagerRoute.RouteFollowed.RouteName + " : ", e.Graphics, 95, 274, Color.Black, FormManager.Fonts.Tahoma12Bold, DrawElementPosition.Left, 175);
+			}
 			base.OnPaint(e);
 		}
 
@@ -395,7 +399,7 @@ namespace ValvaTix.PDA.Interface
 			Program.ManagerRoute.RouteFollowed.ResetShow();
 			AguasDatabaseDataSet.ContadorRow [] shownConts = Program.ManagerRoute.RouteFollowed.GetBlock(ButtonsPerPanel);
 			SelectContadoresInSelectedRuta(shownConts);
-			this.Show();
+			Program.ManagerForm.ShowForm(this);
 		}
 
 		private void roundButton1_Click(object sender, EventArgs e)
@@ -560,7 +564,7 @@ namespace ValvaTix.PDA.Interface
 
 		private void rbt1_Click(object sender, EventArgs e)
 		{
-			Program.ManagerForm.ShowSelectRoute();
+			Salir();
 		}
 		
 		private void rbt2_Click(object sender, EventArgs e)
