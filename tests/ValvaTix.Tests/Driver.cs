@@ -123,15 +123,20 @@ namespace ValvaTix.Tests
 			Ui(() => { });
 		}
 
-		/// <summary>Waits for the program's question, answers it and gives its text.</summary>
+		/// <summary>
+		/// Waits for the program's question, answers it, waits for what the answer lets go on (up to
+		/// the next question, if any) and gives its text.
+		/// </summary>
 		public static string Answer(bool ok)
 		{
 			MessageBoxForm box = FormManager.MessageBox;
 			WaitFor(() => Ui(() => box.Visible));
+			IntPtr handle = Ui(() => box.Handle);
 			string text = Ui(() => ((TextBox)Get(box, "textBox")).Text);
 			Call(box, ok ? "Aceptar" : "Cancelar");
-			// On Mono calls queued right after the answer may still run in the question's own loop.
-			WaitFor(() => Ui(() => !box.Visible && !box.Modal));
+			// On Mono calls queued right after the answer may still run in the question's own loop:
+			// it has ended once the box has its new handle, even if the next question is shown.
+			WaitFor(() => Ui(() => box.Handle) != handle);
 			return text;
 		}
 
