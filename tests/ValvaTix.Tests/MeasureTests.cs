@@ -29,7 +29,7 @@ namespace ValvaTix.Tests
 			Assert.Equal(new object[] { 300, "Fuera de ruta", "1000", "1020" },
 				new object[] { Loaded(), Text(measure, "labRuta"), Text(measure, "tnbAnterior"), Text(measure, "tnbM3") });
 			Search(999);
-			Assert.Equal("Contador 999 no encontrado", Reply(true));
+			Assert.Equal("Contador 999 no encontrado", Answer(true));
 			Assert.Equal(300, Loaded());
 
 			// Saved with no route followed, the walk goes on with the last route's next meter.
@@ -37,8 +37,8 @@ namespace ValvaTix.Tests
 			Assert.Equal(1020, Reading(300)[0]);
 			Assert.Equal(Routes.RouteFollowed.CurrentMeasure.NumContador, Loaded());
 			Search(300);
-			Assert.StartsWith("El contador seleccionado ya ha sido medido", Reply(true));
-			Assert.StartsWith("El contador seleccionado está fuera de la ruta", Reply(true));
+			Assert.StartsWith("El contador seleccionado ya ha sido medido", Answer(true));
+			Assert.StartsWith("El contador seleccionado está fuera de la ruta", Answer(true));
 			Assert.Equal(new object[] { 300, "Releyendo", "1020" }, new object[] { Loaded(), Text(measure, "labInfo"), Text(measure, "tnbM3") });
 			Assert.Null(Routes.RouteFollowed);
 			Home();
@@ -50,21 +50,21 @@ namespace ValvaTix.Tests
 			Fresh();
 			Ui(() => Routes.FollowRoute(1));
 			Open(102);
-			Assert.StartsWith("El contador seleccionado no es el siguiente en la ruta. ¿Pasar", Reply(false));
+			Assert.StartsWith("El contador seleccionado no es el siguiente en la ruta. ¿Pasar", Answer(false));
 			Assert.Equal(new[] { 102, 101 }, new[] { Loaded(), Routes.RouteFollowed.CurrentMeasure.NumContador });
 			Open(102);
-			Reply(true);
+			Answer(true);
 			Assert.Equal(102, Routes.RouteFollowed.CurrentMeasure.NumContador);
 			Open(300);
-			Reply(false);
+			Answer(false);
 			Assert.Equal(new object[] { 102, "Norte" }, new object[] { Loaded(), Routes.RouteFollowed.RouteName });
 
 			With("AskOutOfRoute", PreferenceStates.Deny, () =>
 			{
 				Open(103);
-				Assert.Equal("El contador seleccionado no es el siguiente en la ruta", Reply(true));
+				Assert.Equal("El contador seleccionado no es el siguiente en la ruta", Answer(true));
 				Open(300);
-				Assert.Equal("El contador seleccionado está fuera de la ruta", Reply(true));
+				Assert.Equal("El contador seleccionado está fuera de la ruta", Answer(true));
 				Assert.Equal(new[] { 102, 102 }, new[] { Loaded(), Routes.RouteFollowed.CurrentMeasure.NumContador });
 			});
 			With("AskOutOfRoute", PreferenceStates.Allow, () =>
@@ -99,18 +99,18 @@ namespace ValvaTix.Tests
 
 			Fill(measure, "tnbM3", "1003");
 			Press(measure, "rbt2");
-			Assert.StartsWith("La medida tomada es menor", Reply(false));
+			Assert.StartsWith("La medida tomada es menor", Answer(false));
 			Assert.Equal(new object[] { null, 300 }, new object[] { Reading(300), Loaded() });
 			Fill(measure, "tnbM3", "1051");
 			Press(measure, "rbt2");
-			Assert.StartsWith("La medida tomada es demasiado alta", Reply(true));
+			Assert.StartsWith("La medida tomada es demasiado alta", Answer(true));
 			Assert.Equal(new object[] { 1051, 1, "300 - Lectura alta, medido: 1051, esperado: 1020" }, Reading(300));
 
 			// The walk went on with the last route's next meter: accepted below the limit, code 2.
 			int next = Loaded();
 			Fill(measure, "tnbM3", "1001");
 			Press(measure, "rbt2");
-			Assert.StartsWith("La medida tomada es menor", Reply(true));
+			Assert.StartsWith("La medida tomada es menor", Answer(true));
 			Assert.Equal(new object[] { 1001, 2, next + " - Lectura baja, medido: 1001, anterior: 1000" }, Reading(next));
 			Home();
 		}
@@ -125,10 +125,10 @@ namespace ValvaTix.Tests
 			Hit(Forms.Route, Keys.Return);
 			WaitFor(() => Current == measure);
 			Press(measure, "rbtIncidencia");
-			Assert.Equal("¿Anotar incidencia de lectura?", Reply(false));
+			Assert.Equal("¿Anotar incidencia de lectura?", Answer(false));
 			Assert.Same(measure, Current);
 			Press(measure, "rbtIncidencia");
-			Reply(true);
+			Answer(true);
 			WaitFor(() => Current == incidence);
 			Assert.Equal(ApplicationStates.Incidencing, Program.State);
 			Assert.False(Enabled(incidence, "rbt2"));
@@ -136,7 +136,7 @@ namespace ValvaTix.Tests
 			Assert.Equal(new object[] { measure, 101, null }, new object[] { Current, Loaded(), Reading(101) });
 
 			Press(measure, "rbtIncidencia");
-			Reply(true);
+			Answer(true);
 			Fill(incidence, "tnbCodigo", "7");
 			Fill(incidence, "txbTexto", "Perro suelto ");
 			Press(incidence, "rbt2");
@@ -159,7 +159,7 @@ namespace ValvaTix.Tests
 			Follow("Sur");
 			MedirForm measure = Forms.Measure;
 			Tap(Buttons(Forms.Route)[1]);
-			Reply(true);
+			Answer(true);
 			Press(measure, "rbt2");
 			Assert.Equal(203, Loaded());
 			Press(measure, "rbt1");

@@ -75,23 +75,6 @@ namespace ValvaTix.Tests
 			return string.Concat(Buttons(Forms.Route).Select(b => "ARGI"[Array.FindIndex(Houses, h => Get(Forms.Route, h) == b.ImageToShow)]));
 		}
 
-		/// <summary>
-		/// Answers the program's question, gives its text and waits for what the answer lets go on,
-		/// another question included: the question's modal loop has ended once the message box has
-		/// its new handle (MessageBoxForm.ShowDialog).
-		/// </summary>
-		static string Reply(bool ok)
-		{
-			MessageBoxForm box = FormManager.MessageBox;
-			WaitFor(() => Asking);
-			IntPtr handle = Ui(() => box.Handle);
-			string text = Ui(() => ((TextBox)Get(box, "textBox")).Text);
-			Call(box, ok ? "Aceptar" : "Cancelar");
-			WaitFor(() => Ui(() => box.Handle) != handle);
-			Ui(() => { });
-			return text;
-		}
-
 		/// <summary>Runs the body with a preference set, then puts it back.</summary>
 		static void With(string preference, PreferenceStates state, Action body)
 		{
@@ -111,7 +94,7 @@ namespace ValvaTix.Tests
 		{
 			for (int i = 0; i < 6 && Current != Forms.Select; i++)
 			{
-				if (Asking) Reply(false);
+				if (Asking) Answer(false);
 				else if (Current == Forms.Login) LogIn();
 				else { Form form = Current; Key(form, Keys.F1); WaitFor(() => Current != form); }
 			}
@@ -282,7 +265,7 @@ namespace ValvaTix.Tests
 			Assert.Equal(102, Loaded());
 
 			Press(measure, "rbt2");
-			Assert.Equal("¿Pasar a siguiente ruta?", Reply(true));
+			Assert.Equal("¿Pasar a siguiente ruta?", Answer(true));
 			Assert.Equal(new object[] { "Sur", 201 }, new object[] { Routes.RouteFollowed.RouteName, Loaded() });
 			Home();
 		}
@@ -305,7 +288,7 @@ namespace ValvaTix.Tests
 			{
 				Open(203);
 				Press(Forms.Measure, "rbt2");
-				Assert.Equal("Ruta terminada", Reply(true));
+				Assert.Equal("Ruta terminada", Answer(true));
 				Assert.Equal(new object[] { "Sur", -1 }, new object[] { Routes.RouteFollowed.RouteName, Loaded() });
 			});
 			Home();
