@@ -19,6 +19,7 @@ namespace ValvaTix.PDA
         /// most ten entries, so the capacity of 256 is only the initial allocation.
         /// </summary>
         private Stack<Form> shownForms = new Stack<Form>(256);
+        private static Dictionary<Form, EventHandler> lostFocusHandlers = new Dictionary<Form, EventHandler>();
         #endregion
         #region Forms definitions
         private IdentificacionForm login;
@@ -230,6 +231,15 @@ namespace ValvaTix.PDA
         {
             form.VisibleChanged += delegate(object sender, EventArgs e) { if (form.Visible) handler(sender, e); };
         }
+
+        /// <summary>
+        /// Nor does it raise the form's own LostFocus: the handler is raised when another form
+        /// becomes the current one (CurrentForm), as the device does when the form is left.
+        /// </summary>
+        public static void RaiseLostFocusOnLeave(Form form, EventHandler handler)
+        {
+            lostFocusHandlers[form] = handler;
+        }
         #endregion
 
         #region Constructors
@@ -256,7 +266,12 @@ namespace ValvaTix.PDA
                 // form twice in a row leaves a single entry. The same form can still appear more
                 // than once if other forms were shown in between.
                 if (shownForms.Count == 0 || shownForms.Peek()!=value)
+                {
+                    Form left = shownForms.Count > 0 ? shownForms.Peek() : null;
                     shownForms.Push(value);
+                    if (left != null && lostFocusHandlers.ContainsKey(left))
+                        lostFocusHandlers[left](left, EventArgs.Empty);
+                }
                 // Only the ten most recent forms are kept. ToArray returns the stack top first, so
                 // recentForms[0] is the newest; pushing from index 9 down to 0 rebuilds the stack
                 // with the newest back on top. For example, after an eleventh distinct push, the

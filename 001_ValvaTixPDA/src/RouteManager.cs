@@ -183,8 +183,8 @@ namespace ValvaTix.PDA
 
 		/// <summary>
 		/// After a saved reading: loads the followed route's next unread meter into the measure form.
-		/// None left: FormManager.AskGoToNextRoute; yes follows the next route and loads its first
-		/// unread meter. Otherwise (and off-route) the form is cleared.
+		/// None left and a next route exists: FormManager.AskGoToNextRoute; yes follows the next route
+		/// and loads its first unread meter. Otherwise (and off-route) the form is cleared.
 		/// </summary>
 		public void MeasureNextContador()
 		{
@@ -194,16 +194,13 @@ namespace ValvaTix.PDA
 			{
 				route.AdvanceUntilNextUnread ();
 				next = route.CurrentMeasure;
-				if (next == null && FormManager.AskGoToNextRoute ())
+				List<Route> list = routes;
+				int index = list.IndexOf (route);
+				if (next == null && index >= 0 && index + 1 < list.Count && FormManager.AskGoToNextRoute ())
 				{
-					List<Route> list = routes;
-					int index = list.IndexOf (route);
-					if (index >= 0 && index + 1 < list.Count)
-					{
-						routeFollowed = list[index + 1];
-						routeFollowed.AdvanceUntilNextUnread ();
-						next = routeFollowed.CurrentMeasure;
-					}
+					routeFollowed = list[index + 1];
+					routeFollowed.AdvanceUntilNextUnread ();
+					next = routeFollowed.CurrentMeasure;
 				}
 			}
 			Program.ManagerForm.Measure.SetToMeasureContador (next);

@@ -150,8 +150,9 @@ namespace ValvaTix.PDA.Drawing
             // With no font given, Arial 10 bold is used.
             if (font == null)
                 font = new Font("Arial", 10, FontStyle.Bold);
-            // Creo el objeto pincel con el que voy a pintar
-            Brush brush = new SolidBrush(color);
+            // Creo el objeto pincel con el que voy a pintar; the device's colours have no alpha, so
+            // an unset colour (Color.Empty) draws black there, as here.
+            Brush brush = new SolidBrush(Color.FromArgb(255, color));
             SizeF size;
             int lenX, lenY;
             size = graphics.MeasureString(s, font);
@@ -207,8 +208,8 @@ namespace ValvaTix.PDA.Drawing
         {
             if (font == null)
                 font = new Font("Arial", 10, FontStyle.Bold);
-            // Creo el objeto pincel con el que voy a pintar
-            Brush brush = new SolidBrush(color);
+            // Creo el objeto pincel con el que voy a pintar (opaque, as in the overload above)
+            Brush brush = new SolidBrush(Color.FromArgb(255, color));
             int lenX = x1, lenY;
             SizeF size;
             size = graphics.MeasureString(s, font);
@@ -457,6 +458,11 @@ namespace ValvaTix.PDA.Drawing
 
             //Quito los controles de control sobre la ventana, por que perdemos espacio
             form.ControlBox = false;
+
+            // Without a window manager Maximized leaves the form where it opens: it takes the
+            // device's screen itself.
+            form.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            form.Bounds = FillRectangle;
         }
         // Esta función convierte la ventana indicada en una ventana full screen
         // ocultando el menú.

@@ -1,6 +1,6 @@
 /*
  * Stand-in for coredll, the Windows CE device library, for running the program on desktop Mono.
- * Only the entry points the program calls are here (GAPS.md section 3.3); they behave as on a
+ * Only the entry points the program calls are here (its coredll DllImports); they behave as on a
  * healthy device: a monotonic performance counter, a battery level taken from the environment
  * variable PDA_BATTERY_PERCENT (0-100, default 100) and power calls that succeed and do nothing.
  */

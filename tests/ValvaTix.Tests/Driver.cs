@@ -140,6 +140,17 @@ namespace ValvaTix.Tests
 			return text;
 		}
 
+		/// <summary>
+		/// A user's taps and keys through the X server (xdotool), for what the desktop itself does
+		/// with them (the focus a tap takes, the arrow keys). With no window manager the keys go to
+		/// the window under the pointer: the screens are at the top-left.
+		/// </summary>
+		public static void User(string actions)
+		{
+			using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", actions) { UseShellExecute = false }))
+				xdotool.WaitForExit();
+		}
+
 		public static bool Asking { get { return Ui(() => FormManager.MessageBox.Visible); } }
 
 		public static Form Current { get { return Ui(() => Program.ManagerForm.CurrentForm); } }

@@ -116,6 +116,27 @@ namespace ValvaTix.Tests
 		}
 
 		[Fact]
+		public void J12b_QuestionsOnTheMeasureScreenAreInFrontAndAnswerATapOnTheirButtons()
+		{
+			Fresh();
+			MedirForm measure = Forms.Measure;
+			MessageBoxForm box = FormManager.MessageBox;
+			Open(300);
+			// Twice: the second question comes with the box's handle made anew after the first.
+			for (int i = 0; i < 2; i++)
+			{
+				Fill(measure, "tnbM3", "1051");
+				Press(measure, "rbt2");
+				WaitFor(() => Ui(() => box.Visible && ((Control)Get(box, "infoPanel")).Top == 185));
+				IntPtr handle = Ui(() => box.Handle);
+				User("mousemove 50 303 sleep 0.6 click 1");   // apart: two taps on one spot make a double click
+				WaitFor(() => Ui(() => box.Handle) != handle);
+			}
+			Assert.Null(Reading(300));
+			Home();
+		}
+
+		[Fact]
 		public void J13_IncidenceIsStoredAsTheMetersReadingAndMarkedOnTheRoute()
 		{
 			Fresh();

@@ -104,6 +104,7 @@ namespace ValvaTix.Tests
 			Assert.True(Ui(() => Program.ManagerForm.Login.Visible && !Program.ManagerForm.Select.Visible));
 			Assert.False(Program.ManagerProfile.UserIdentified);
 			Assert.Null(Program.ManagerRoute.RouteFollowed);
+			Assert.Equal("", Ui(() => ((TextBox)Get(Program.ManagerForm.Login, "txbOperario")).Text));
 			LogIn();
 		}
 
@@ -292,11 +293,16 @@ namespace ValvaTix.Tests
 				Assert.Same(leaving, Current);
 				WaitFor(() => !(bool)Get(leaving, "onError"));
 			}
-			Press(leaving, "rbt1");
-			Assert.Same(Program.ManagerForm.Login, Current);
-
-			Key(Program.ManagerForm.Login, Keys.F1);
+			// Cancelar and the login's Salir tapped: the typed password is gone, keys go to its box.
+			TextBox box = (TextBox)Get(leaving, "txbPassword");
 			Type(leaving, "txbPassword", "147");
+			User("mousemove 50 303 click 1");
+			WaitFor(() => Current == Program.ManagerForm.Login);
+			User("sleep 0.6 click 1");   // apart: two taps on one spot make a double click
+			WaitFor(() => Current == leaving);
+			Assert.Equal("", Ui(() => box.Text));
+			User("type 147");
+			WaitFor(() => Ui(() => box.Text) == "147");
 			Control ok = (Control)Get(leaving, "rbt2");
 			Post(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ok, new object[] { EventArgs.Empty }));
 			WaitFor(() => Ended, 20);

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -66,10 +65,7 @@ namespace ValvaTix.Tests
 
 		static readonly string[] Houses = { "ArrowHouse", "RedHouse", "GreenHouse", "IncidenceHouse" };
 
-		/// <summary>
-		/// The route screen's marks, one letter a listed meter: A next (arrow), R unread, G read, I incidence.
-		/// The house images are absent here, so Follow gives each a distinct stand-in picture first.
-		/// </summary>
+		/// <summary>The route screen's marks, one letter a listed meter: A next (arrow), R unread, G read, I incidence.</summary>
 		static string Marks()
 		{
 			return string.Concat(Buttons(Forms.Route).Select(b => "ARGI"[Array.FindIndex(Houses, h => Get(Forms.Route, h) == b.ImageToShow)]));
@@ -117,7 +113,6 @@ namespace ValvaTix.Tests
 		/// <summary>Main menu → Ruta → the route's button: the route screen shows it.</summary>
 		static void Follow(string name)
 		{
-			Ui(() => { foreach (string house in Houses) if (Get(Forms.Route, house) == null) typeof(RutaForm).GetField(house, Any).SetValue(Forms.Route, new Bitmap(1, 1)); });
 			Press(Forms.Select, "rbtRuta");
 			WaitFor(() => Current == Forms.SelectRoute);
 			Pick(name);
@@ -148,8 +143,8 @@ namespace ValvaTix.Tests
 			Assert.Equal("1-2 de 2", Routes.ShowingInfo);
 			Assert.False(Enabled(choice, "rbtIncForward") || Enabled(choice, "rbtTotalIni"));
 
-			Hit(choice, Keys.Down);
-			Hit(choice, Keys.Return);
+			// Keys as the desktop gives them: the arrows are not taken to move the focus.
+			User("mousemove 120 160 key Down Return");
 			WaitFor(() => Current == Forms.Route);
 			Assert.Equal(2, Routes.RouteFollowed.CodRuta);
 			Assert.Equal(Streets(201, 202, 203), Listed(Forms.Route));
@@ -226,11 +221,13 @@ namespace ValvaTix.Tests
 			Follow("Norte");
 			RutaForm route = Forms.Route;
 			Assert.Equal(Streets(101, 103, 102, 201), Listed(route));
-			Press(route, "rbtIncForward");
-			Hit(route, Keys.Right);
-			Assert.Equal(Streets(102, 201, 202, 203), Listed(route));
+			// A tap on the page button, then Left, as a user does them: the arrow is not taken to move the focus.
+			User("mousemove 145 20 click 1");
+			WaitFor(() => Listed(route).SequenceEqual(Streets(102, 201, 202, 203)));
 			Assert.Equal("3-6/6", Routes.RouteFollowed.ShowingInfo);
 			Assert.Equal(new[] { false, true }, new[] { Enabled(route, "rbtTotalEnd"), Enabled(route, "rbtTotalIni") });
+			User("key Left");
+			WaitFor(() => Listed(route).SequenceEqual(Streets(101, 103, 102, 201)));
 
 			Ui(() => { Data.UpdateOrdenRuta(203, 1, -1); Data.UpdateOrdenRutaTable(); });
 			Press(route, "rbtTotalIni");
@@ -271,11 +268,20 @@ namespace ValvaTix.Tests
 		}
 
 		[Fact]
-		public void J09b_AtTheRouteEndTheNextRoutePreferenceGoesOnOrStops()
+		public void J09b_AtTheRouteEndTheNextRoutePreferenceGoesOnOrStopsAndTheLastRouteAsksNothing()
 		{
 			Fresh();
-			Ui(() => { Routes.FollowRoute(1); Data.InsertLectura(101, 1010, DateTime.Now, 0, ""); Data.InsertLectura(103, 1010, DateTime.Now, 0, ""); });
+			Action norteReadButTheLast = () => Ui(() => { Routes.FollowRoute(1); Data.RemoveLecturasTable(); Data.InsertLectura(101, 1010, DateTime.Now, 0, ""); Data.InsertLectura(103, 1010, DateTime.Now, 0, ""); });
+			norteReadButTheLast();
 			Assert.Equal(102, Routes.RouteFollowed.CurrentMeasure.NumContador);
+			With("GoToNextRoute", PreferenceStates.Deny, () =>
+			{
+				Open(102);
+				Press(Forms.Measure, "rbt2");
+				Assert.Equal("Ruta terminada", Answer(true));
+				Assert.Equal(new object[] { "Norte", -1 }, new object[] { Routes.RouteFollowed.RouteName, Loaded() });
+			});
+			norteReadButTheLast();
 			With("GoToNextRoute", PreferenceStates.Allow, () =>
 			{
 				Open(102);
@@ -283,14 +289,12 @@ namespace ValvaTix.Tests
 				Assert.False(Asking);
 				Assert.Equal(201, Loaded());
 			});
+			// Sur is the last route: at its end there is no next route to ask for.
 			Ui(() => { Data.InsertLectura(201, 1010, DateTime.Now, 0, ""); Data.InsertLectura(202, 1010, DateTime.Now, 0, ""); });
-			With("GoToNextRoute", PreferenceStates.Deny, () =>
-			{
-				Open(203);
-				Press(Forms.Measure, "rbt2");
-				Assert.Equal("Ruta terminada", Answer(true));
-				Assert.Equal(new object[] { "Sur", -1 }, new object[] { Routes.RouteFollowed.RouteName, Loaded() });
-			});
+			Open(203);
+			Press(Forms.Measure, "rbt2");
+			Assert.False(Asking);
+			Assert.Equal(new object[] { "Sur", -1 }, new object[] { Routes.RouteFollowed.RouteName, Loaded() });
 			Home();
 		}
 	}

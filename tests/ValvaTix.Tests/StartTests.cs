@@ -1,6 +1,11 @@
 using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ValvaTix.PDA;
+using ValvaTix.PDA.Drawing;
 using ValvaTix.PDA.Interface;
 using Xunit;
 using static ValvaTix.Tests.Driver;
@@ -21,6 +26,37 @@ namespace ValvaTix.Tests
 			Assert.Contains("SISTEMA CARGADO...", log);
 			Assert.Equal(ApplicationStates.Login, Program.State);
 			Assert.Same(Program.ManagerForm.Login, Current);
+		}
+
+		[Fact]
+		public void J01b_TheBuildLeavesTheDataFolderAndEveryImageBesideTheProgram()
+		{
+			// The program's own build output, where the README starts it: its first log goes to data/.
+			string program = Path.GetFullPath(Path.Combine(Dir, "../../../../../bin", Path.GetFileName(Path.GetDirectoryName(Dir)), "net48"));
+			Assert.True(File.Exists(Path.Combine(program, "ValvaTixPDA.exe")));
+			Assert.True(Directory.Exists(Path.Combine(program, "data")));
+			foreach (PropertyInfo image in typeof(ImageManager).GetProperties().Where(p => p.PropertyType == typeof(Image)))
+				Assert.True(image.GetValue(Program.ManagerImage) != null, image.Name);
+		}
+
+		[Fact]
+		public void J01c_EveryScreenTakesTheDevicesScreenAndTextOfAnUnsetColourIsDrawn()
+		{
+			FormManager forms = Program.ManagerForm;
+			foreach (Form screen in new Form[] { forms.Login, forms.Select, forms.Route, forms.SelectRoute, forms.Measure, forms.Configure, forms.Synchronization,
+				forms.Exiting, forms.SynchronizationConfiguration, forms.Blocking, forms.PasswordChanging, forms.IncidencingForm, FormManager.MessageBox })
+				Assert.Equal(new[] { GraphicsDrawer.FillRectangle, GraphicsDrawer.FillRectangle }, Ui(() => new[] { screen.Bounds, screen.ClientRectangle }));
+
+			// As on the device, whose colours have no alpha: the question's Ok and Cancel leave it unset.
+			using (Bitmap bitmap = new Bitmap(100, 36))
+			{
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+				{
+					graphics.Clear(Color.White);
+					GraphicsDrawer.DrawString("Ok", graphics, 50, 18, Color.Empty, FormManager.Fonts.Tahoma10Bold, DrawElementPosition.Center, 100);
+				}
+				Assert.Contains(Enumerable.Range(0, 100 * 36).Select(i => bitmap.GetPixel(i % 100, i / 100).ToArgb()), argb => argb == Color.Black.ToArgb());
+			}
 		}
 
 		[Fact]

@@ -141,6 +141,7 @@ namespace ValvaTix.PDA.Interface
             this.LostFocus += new EventHandler(this.IdentificacionForm_LostFocus);
             this.GotFocus += new EventHandler(this.IdentificacionForm_GotFocus);
             FormManager.RaiseGotFocusOnShow(this, this.IdentificacionForm_GotFocus);
+            FormManager.RaiseLostFocusOnLeave(this, this.IdentificacionForm_LostFocus);
             this.KeyUp += new KeyEventHandler(this.IdentificacionForm_KeyUp);
             this.ResumeLayout(false);
         }

@@ -150,6 +150,7 @@ namespace ValvaTix.PDA.Interface
 			this.LostFocus += new EventHandler(this.Leaving_LostFocus);
 			this.GotFocus += new EventHandler(this.Leaving_GotFocus);
 			FormManager.RaiseGotFocusOnShow(this, this.Leaving_GotFocus);
+			FormManager.RaiseLostFocusOnLeave(this, this.Leaving_LostFocus);
 			this.KeyUp += new KeyEventHandler(this.Leaving_KeyUp);
 			this.ResumeLayout(false);
 		}
@@ -157,6 +158,7 @@ namespace ValvaTix.PDA.Interface
 		public Leaving()
 		{
 			this.InitializeComponent();
+			GraphicsDrawer.SetToFullScreenWithMenu(this);
 			this.InitializeLeavingForm();
 		}
 

@@ -44,6 +44,7 @@ namespace ValvaTix.PDA.Interface
         public Loading()
         {
             InitializeComponent();
+            Drawing.GraphicsDrawer.SetToFullScreenWithMenu(this);
             InitializeLoading();
         }
 

@@ -27,6 +27,7 @@ namespace ValvaTix.PDA.Interface
         public MessageBoxForm()
         {
             InitializeComponent();
+            GraphicsDrawer.SetToFullScreenWithMenu(this);
 
             InitializeMessageBoxForm();
         }
@@ -89,9 +90,6 @@ namespace ValvaTix.PDA.Interface
             // The delegate signature selects the two-argument ShowDialog overload, not the base
             // one.
             ShowDialogDel = new ShowDialogDelegate(this.ShowDialog);
-            // Without a window manager a question would open under the forms shown since this one
-            // was created: brought to the front each time it shows.
-            this.VisibleChanged += delegate(object sender, EventArgs e) { if (Visible) BringToFront(); };
         }
 
         #region [=====[Eventos:]=====]
@@ -167,6 +165,10 @@ namespace ValvaTix.PDA.Interface
 
         private void timer_Tick(object sender, EventArgs e)
         {
+            // Without a window manager a question would open under the forms shown since this one
+            // was created, and raising it as it shows is not enough once its handle was made anew
+            // (Mono): brought to the front while it slides in.
+            BringToFront();
             p.Y -= yStep;
             // Clamp so the panel stops exactly with its bottom edge at initialLocation.Y. With y
             // 320, height 135 and a step of 10, it moves 320, 310 … 190, and the next step (180)

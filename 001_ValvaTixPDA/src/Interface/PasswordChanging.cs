@@ -32,6 +32,7 @@ namespace ValvaTix.PDA.Interface
         public PasswordChanging()
 		{
 			InitializeComponent();
+			GraphicsDrawer.SetToFullScreenWithMenu(this);
 			InitializePasswordChangingForm();
 		}
 

@@ -45,6 +45,7 @@ namespace ValvaTix.PDA.Interface
         public ScreenBlocked()
         {
             InitializeComponent();
+            GraphicsDrawer.SetToFullScreenWithMenu(this);
             InitializeScreenBlocked();
         }
 
@@ -103,6 +104,7 @@ namespace ValvaTix.PDA.Interface
             this.LostFocus += new EventHandler(this.ScreenBlocked_LostFocus);
             this.GotFocus += new EventHandler(this.ScreenBlocked_GotFocus);
             FormManager.RaiseGotFocusOnShow(this, this.ScreenBlocked_GotFocus);
+            FormManager.RaiseLostFocusOnLeave(this, this.ScreenBlocked_LostFocus);
             this.KeyUp += new KeyEventHandler(this.ScreenBlocked_KeyUp);
             this.ResumeLayout(false);
         }

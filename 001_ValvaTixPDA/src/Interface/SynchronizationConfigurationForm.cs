@@ -39,6 +39,7 @@ namespace ValvaTix.PDA.Interface
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			GraphicsDrawer.SetToFullScreenWithMenu(this);
 			InitializeSynchronizationConfigurationForm();
 		}
 		protected override void Dispose(bool disposing)

@@ -163,6 +163,9 @@ namespace ValvaTix.PDA.Utils
 		{			
 			this.BackColor = Color.Empty;
 			this.keyColor = GraphicsDrawer.KeyColor;
+			// As on the device, a tap leaves the focus where the screen put it, and keys are not
+			// taken to move the focus between buttons.
+			this.SetStyle(ControlStyles.Selectable, false);
 		}
 		#endregion
 
