@@ -258,6 +258,33 @@ namespace ValvaTix.Tests
 		}
 
 		[Fact]
+		public void J17f_TextSelectedInTheLogDoesNotStopTheNextSession()
+		{
+			OpenSync();
+			var d = Tables();
+			Assert.Contains("duración", Synchronize(d, CentralOut));
+			File.Delete(CentralOut);
+			Ui(() => Data.InsertLectura(103, 1700, When, 0, ""));
+			Process central = Central(d, CentralOut);
+			try
+			{
+				// A stylus selection in the log, then Sincronizar tapped: the central gets the reading of a second session.
+				User("mousemove 20 140 mousedown 1 mousemove 120 200 mouseup 1 mousemove 190 24 click 1");
+				WaitFor(() => File.Exists(CentralOut) && File.ReadAllText(CentralOut).Contains("|1700|103|"), 30);
+				WaitFor(() => SyncLog.Contains("duración") && !Program.ManagerSynchronization.Synchronizing, 30);
+			}
+			finally
+			{
+				central.Kill();
+				central.WaitForExit();
+			}
+			User("mousemove 50 303 click 1");
+			WaitFor(() => Current == Program.ManagerForm.Configure);
+			Press(Program.ManagerForm.Configure, "rbt1");
+			WaitFor(() => Current == Program.ManagerForm.Select);
+		}
+
+		[Fact]
 		public void J18_ConnectionDetectedAsksThenOpensSynchronization()
 		{
 			LogIn();

@@ -131,7 +131,9 @@ namespace ValvaTix.PDA.Interface
                 return;
             }
 
-            // The log is cleared only when a new run actually starts.
+            // The log is cleared only when a new run actually starts; a selection left in it is
+            // dropped first, as the desktop's text box cannot empty itself around one.
+            txbLog.Select(0, 0);
             txbLog.Text = String.Empty;
             try
             {
