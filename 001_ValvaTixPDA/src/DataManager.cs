@@ -216,8 +216,8 @@ namespace ValvaTix.PDA
                     }
 
                     // The route membership map is filled only on this first load. RefreshOrdenRuta
-                    // replaces the table without refilling the map. Entries are only ever added,
-                    // so a meter stays marked after its route orders are deleted.
+                    // replaces the table without refilling the map. UpdateOrdenRutaTable marks the
+                    // meters of added route orders and unmarks those left without one.
                     FillContadoresInSomeRoute();
                 }
                 return ordenRutaTable;
@@ -319,6 +319,11 @@ namespace ValvaTix.PDA
             ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.LecturaActualRow newLecturaActualRow = null;
             try
             {  
+                // The meter is looked up first: a reading of an unknown meter is refused before
+                // anything is written.
+                ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.ContadorRow contadorRow = ContadorTable.FindByNumContador(contadorID);
+                if (contadorRow == null)
+                    throw new ArgumentException("Contador " + contadorID + " no encontrado");
 
                 // The reading goes to the database at once through the adapter. The other Insert
                 // methods only add rows in memory, and those rows are kept only when the matching
@@ -337,7 +342,6 @@ namespace ValvaTix.PDA
                 newLecturaActualRow.EndEdit();
                 
                 //actualizo la tabla de contadores indicando la correspondiente lectura actual
-                ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.ContadorRow contadorRow = ContadorTable.FindByNumContador(contadorID);
                 contadorRow.BeginEdit();
                     //para q la lectura actual corresponda con el contador
                     contadorRow.fk_lecturaActual = newLecturaActualRow.id_lecturaActual;
@@ -360,12 +364,10 @@ namespace ValvaTix.PDA
                 // time.
                 lecturaActualTable.AcceptChanges();
 
-                // Only this meter row is sent to the database. The AcceptChanges that follows then
-                // clears the pending state of every row in the meter table, including edits on
-                // other rows that this call never sent. Save those edits before recording a
-                // reading, or they will not be written later.
+                // Only this meter row is sent to the database and accepted; edits pending on other
+                // meter rows stay pending until UpdateContadorTable writes them.
                 TableAdapterContador.Update(contadorRow);
-                contadorTable.AcceptChanges();
+                contadorRow.AcceptChanges();
                 
                                
                     
@@ -739,6 +741,8 @@ namespace ValvaTix.PDA
                     {
                         ordenRutaRow = ordenRutaTableChanges[i];                       
                             Program.ManagerRoute.DeleteOrdenRuta(ordenRutaRow);
+                        int numContador = (int)ordenRutaRow["fk_Contador", System.Data.DataRowVersion.Original];
+                        contadoresInSomeRoute[numContador] = OrdenRutaTable.Select("fk_Contador = " + numContador).Length > 0;
                     }
                 }
                 #endregion

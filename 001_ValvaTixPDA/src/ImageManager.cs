@@ -172,8 +172,8 @@ namespace ValvaTix.PDA
         private static string medirIncidenceDGFile = "medir_inci_dg.bmp";
 
         private static string medirBuscarGFile = "medir_buscar_g.bmp";
-        private static string medirBuscarCGFile = "medir_buscar_dg.bmp";
-        private static string medirBuscarDGFile = "medir_buscar_cg.bmp";
+        private static string medirBuscarCGFile = "medir_buscar_cg.bmp";
+        private static string medirBuscarDGFile = "medir_buscar_dg.bmp";
 
         /// <summary>
         /// Files for the three SelectRoute button properties that have setters.

@@ -8,7 +8,6 @@ namespace ValvaTix.PDA
         private bool scannerAvailable = false;
         DLScanner scanner;
         System.Threading.Thread thread;
-        private int shotMilliseconds;
         public event PDAScannerDataReadHandler DatoLeido;
         PDAScannerEvent defaultEventArgs = new PDAScannerEvent(0);
 
@@ -72,7 +71,9 @@ namespace ValvaTix.PDA
                 scannerAvailable = true;
             }
             catch
-            { }
+            {
+                scannerAvailable = false;
+            }
         }
 
         public void DeInitScanner()
@@ -101,15 +102,14 @@ namespace ValvaTix.PDA
         /// </summary>
         public void Shot(int milliseconds)
         {
-            shotMilliseconds = milliseconds;
             thread = new System.Threading.Thread(PressSleepRelease);
             thread.Name = "Shotter thread (TM)";
-            thread.Start();
+            thread.Start(milliseconds);
         }
-        void PressSleepRelease()
+        void PressSleepRelease(object milliseconds)
         {
             StartShot();
-            System.Threading.Thread.Sleep(shotMilliseconds);
+            System.Threading.Thread.Sleep((int)milliseconds);
             StopShot();
         }
     }

@@ -97,12 +97,10 @@ namespace ValvaTix.PDA
                     this.preferencesChanging[ProfileManager.MostrarContadoresYaLeidosString] = true;
                     this.preferencesBackup[ProfileManager.MostrarContadoresYaLeidosString] = this.ShowMeasuredContador;
                 }
-                // The route manager is told only when the value becomes Allow. Setting Prompt or
-                // Deny here does not stop the measured meters from being shown.
-                if (Program.ManagerRoute != null &&
-                    value == PreferenceStates.Allow)
+                // The route manager is told at once: only Allow shows the measured meters.
+                if (Program.ManagerRoute != null)
                 {
-                    Program.ManagerRoute.ShowMeasuredContador(true);
+                    Program.ManagerRoute.ShowMeasuredContador(value == PreferenceStates.Allow);
                 }
                 this.preferences[ProfileManager.MostrarContadoresYaLeidosString] = value;
             }
@@ -589,9 +587,9 @@ namespace ValvaTix.PDA
             // Expects one "key : value" line. Null or empty input is ignored.
             if (str == null || str.Length <= 0)
                 return;
-            string[] keyValue = str.Trim().Split(PDAConfiguration.SplitDelimiter);
-            // The line is dropped if splitting gives anything other than exactly two parts. A
-            // value that itself contains the delimiter is therefore lost.
+            // Split at the first delimiter only, so a value may itself hold one (an IPv6 server).
+            string[] keyValue = str.Trim().Split(PDAConfiguration.SplitDelimiter, 2);
+            // The line is dropped if it has no delimiter.
             if (keyValue == null || keyValue.Length != 2)
                 return;
             KeyValuePair<string, string> kvp = new KeyValuePair<string, string>(keyValue[0].Trim(), keyValue[1].Trim());

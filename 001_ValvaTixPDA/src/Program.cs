@@ -225,9 +225,10 @@ namespace ValvaTix.PDA
 		private static void Main()
 		{
 			InitializeApplication ();
-			// If InitializeApplication failed, EndApplication has already run and formManager may
-			// still be null here.
-			Application.Run (ManagerForm.Login);
+			// If InitializeApplication failed, EndApplication has already run (stopInfo is set) and
+			// the program ends here.
+			if (!stopInfo)
+				Application.Run (ManagerForm.Login);
 		}
 
 		private static void InitializeApplication()
@@ -431,10 +432,7 @@ namespace ValvaTix.PDA
 					else
 					{
 						TimeSpan span = DateTime.Now.Subtract (LastAlertTime);
-						// Uses the Minutes component rather than total minutes, so it is 0 again
-						// once an hour has passed since the last alert; the MinutesBetweenAlerts
-						// constant is not used.
-						if (span.Minutes >= 1)
+						if (span.TotalMinutes >= MinutesBetweenAlerts)
 						{
 							LastAlertTime = DateTime.Now;
 							

@@ -345,9 +345,9 @@ namespace ValvaTix.PDA
             }
             catch (Exception e)
             {
-                // The failure is rethrown tagged with the synchronizer UID, so callers can match
-                // it to the run.
-                throw new SynchonizationException("Error en thread sincronizador: " + e.Message, synchronizer.UID);
+                // The failure is rethrown tagged with the run's UID (that of its synchronizer once
+                // built), so callers can match it to the run.
+                throw new SynchonizationException("Error en thread sincronizador: " + e.Message, this.currentSyncUID);
             }
         }
 
@@ -418,10 +418,6 @@ namespace ValvaTix.PDA
                     defaultEventArgs.Message = "Desconexión correcta";
                     disConnect(this, defaultEventArgs);
                 }
-
-                // Reset del sincronizador para posibles próximas invocaciones
-                Reset();
-
             }
             catch (SynchonizationException e)
             {
@@ -505,6 +501,9 @@ namespace ValvaTix.PDA
                     operationFinished(this, defaultEventArgs);
                 }
 
+                // Reset del sincronizador para posibles próximas invocaciones, once the tables are
+                // committed: until then the run and its finished operations stay on record.
+                Reset();
             }
             else
             {

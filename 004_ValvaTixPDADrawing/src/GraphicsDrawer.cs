@@ -31,6 +31,7 @@ namespace ValvaTix.PDA.Drawing
             Pen pen = new Pen(color);
             //Dibujo la elipse
             graphics.DrawEllipse(pen, rectangle);
+            pen.Dispose();
         }
         public static void DrawEllipse(Graphics graphics, Rectangle rectangle, Color color, int width)
         {
@@ -38,6 +39,7 @@ namespace ValvaTix.PDA.Drawing
             Pen pen = new Pen(color, width);
             //Dibujo la elipse
             graphics.DrawEllipse(pen, rectangle);
+            pen.Dispose();
         }
         public static void DrawFillEllipse(Graphics graphics, Rectangle rectangle, Color color)
         {
@@ -45,6 +47,7 @@ namespace ValvaTix.PDA.Drawing
             Brush brush = new SolidBrush(color);
             //Relleno la elipse
             graphics.FillEllipse(brush, rectangle);
+            brush.Dispose();
         }
         /// <summary>
         /// Takes two corners rather than a size; the width and height are x2 - x1 and y2 - y1.
@@ -55,6 +58,7 @@ namespace ValvaTix.PDA.Drawing
             Brush brush = new SolidBrush(color);
             //Relleno el rectangulo
             graphics.FillRectangle(brush, x1, y1, x2-x1, y2-y1);
+            brush.Dispose();
         }
         public static void DrawFillRectangle(Graphics graphics, Rectangle rectangle, Color color)
         {
@@ -62,6 +66,7 @@ namespace ValvaTix.PDA.Drawing
             Brush brush = new SolidBrush(color);
             //Relleno el rectangulo
             graphics.FillRectangle(brush, rectangle);
+            brush.Dispose();
         }
         /// <summary>
         /// Outlines the box with four one-pixel lines through the given corners.
@@ -135,6 +140,7 @@ namespace ValvaTix.PDA.Drawing
             Pen pen = new Pen(color);
             //Dibujo la recta
             graphics.DrawLine(pen, x1, y1, x2, y2);
+            pen.Dispose();
         }
         public static void DrawLine(Graphics graphics, int x1, int y1, int x2, int y2, Color color, int width)
         {
@@ -142,6 +148,7 @@ namespace ValvaTix.PDA.Drawing
             Pen pen = new Pen(color, width);
             //Dibujo la recta
             graphics.DrawLine(pen, x1, y1, x2, y2);
+            pen.Dispose();
         }
         #endregion
         #region Operaciones con texto
@@ -162,6 +169,7 @@ namespace ValvaTix.PDA.Drawing
             lenY = y1 - (int)(size.Height / 2);
             //Dibujo el texto
             graphics.DrawString(s, font, brush, lenX, lenY);
+            brush.Dispose();
         }
         /// <summary>
         /// Centres the text on (x1, y1) like the plain overload, first shrinking the font so the
@@ -230,6 +238,7 @@ namespace ValvaTix.PDA.Drawing
             }
             //Dibujo el texto
             graphics.DrawString(s, font, brush, lenX, lenY);
+            brush.Dispose();
         }
         /// <summary>
         /// Same fitting rule as the centred overload, then places the text with the given position.
@@ -310,7 +319,8 @@ namespace ValvaTix.PDA.Drawing
         #endregion
         #region Dibujo de imagenes
         /// <summary>
-        /// Draws the image vertically centred on y1 at its own size, without a transparent colour.
+        /// Draws the image vertically centred on y1 at its own size, without a transparent colour;
+        /// x1 is taken as for text (Left ends the image at x1, Right starts it there).
         /// </summary>
         public static void DrawImage(Image image, Graphics graphics, int x1, int y1, DrawElementPosition position)
         {
@@ -325,11 +335,11 @@ namespace ValvaTix.PDA.Drawing
             }
             else if (position == DrawElementPosition.Left)
             {
-                lenX = x1;
+                lenX = x1 - image.Width;
             }
             else if (position == DrawElementPosition.Right)
             {
-                lenX = x1 + image.Height;
+                lenX = x1;
             }
 
             // Construyo el rectangulo
@@ -358,7 +368,7 @@ namespace ValvaTix.PDA.Drawing
             }
             else if (position == DrawElementPosition.Right)
             {
-                lenX = x1 + image.Height;
+                lenX = x1;
             }
 
             // Construyo el rectangulo
@@ -367,6 +377,7 @@ namespace ValvaTix.PDA.Drawing
             ImageAttributes imageAttr = new ImageAttributes();
             imageAttr.SetColorKey(keyColor, keyColor);
             graphics.DrawImage(image, rectDst, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
+            imageAttr.Dispose();
 
         }
 
@@ -378,6 +389,7 @@ namespace ValvaTix.PDA.Drawing
             ImageAttributes imageAttr = new ImageAttributes();
             imageAttr.SetColorKey(keyColor, keyColor);
             graphics.DrawImage(image, rectDst, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
+            imageAttr.Dispose();
         }
         /// <summary>
         /// Copies only the rectSrc part of the image into rectDst, skipping keyColor pixels.
@@ -389,6 +401,7 @@ namespace ValvaTix.PDA.Drawing
             ImageAttributes imageAttr = new ImageAttributes();
             imageAttr.SetColorKey(keyColor, keyColor);
             graphics.DrawImage(image, rectDst, rectSrc.X, rectSrc.Y, rectSrc.Width, rectSrc.Height, GraphicsUnit.Pixel, imageAttr);
+            imageAttr.Dispose();
         }
 
         /// <summary>
@@ -422,13 +435,13 @@ namespace ValvaTix.PDA.Drawing
 
         // Esta funcion ofssetea la región repintada de la forma igual
         // al valor enviado
-        public static void OffsetClipRectangle(System.Windows.Forms.Form f, Rectangle r)
+        public static void OffsetClipRectangle(System.Windows.Forms.Form f, ref Rectangle r)
         {
             int dtX = -r.X;
             int dtY = -r.Y;
-            r.Offset(dtY, dtX);
+            r.Offset(dtX, dtY);
             int dtWidth = f.Width - r.Width;
-            int dtHeight = r.Height - r.Height;
+            int dtHeight = f.Height - r.Height;
             r.Inflate(dtWidth, dtHeight);
         }
 

@@ -26,9 +26,16 @@ namespace ValvaTix.Tests
 		public void D02_InsertLecturaWritesTheReadingAndTheMeterLinkAtOnce()
 		{
 			DateTime when = new DateTime(2024, 5, 6, 7, 8, 9);
+			// An edit pending on another meter stays pending, to be written by UpdateContadorTable.
+			Ui(() => Data.UpdateContador(12345, "Calle 12345", "Abonado nuevo", 1000, new DateTime(2024, 1, 1), 20, 50, 5, "S12345"));
 			int id = Ui(() => Data.InsertLectura(300, 1234, when, 2, "baja").id_lecturaActual);
+			Ui(() => Data.UpdateContadorTable());
+			// A reading of an unknown meter is refused before anything is written.
+			Assert.ThrowsAny<Exception>(() => Ui(() => Data.InsertLectura(99999, 1, when, 0, "")));
 
 			DataManager fresh = new DataManager();
+			Assert.Equal("Abonado nuevo", fresh.ContadorTable.FindByNumContador(12345).Abonado);
+			Assert.Equal(1, fresh.LecturaActualTable.Count);
 			Assert.Equal(id, fresh.ContadorTable.FindByNumContador(300).fk_lecturaActual);
 			Assert.Equal(1234, fresh.ContadorTable.FindByNumContador(300).M3UltimaLectura);
 			var reading = fresh.LecturaActualTable.FindByid_lecturaActual(id);

@@ -76,11 +76,7 @@ namespace ValvaTix.Tests
 		{
 			PropertyInfo property = typeof(ProfileManager).GetProperty(preference);
 			object old = property.GetValue(Program.ManagerProfile);
-			Action<object> set = value =>
-			{
-				property.SetValue(Program.ManagerProfile, value);
-				if (preference == "ShowMeasuredContador") Routes.ShowMeasuredContador((PreferenceStates)value == PreferenceStates.Allow);
-			};
+			Action<object> set = value => property.SetValue(Program.ManagerProfile, value);
 			set(state);
 			try { body(); } finally { set(old); }
 		}

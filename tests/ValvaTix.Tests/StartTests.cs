@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -56,6 +57,23 @@ namespace ValvaTix.Tests
 					GraphicsDrawer.DrawString("Ok", graphics, 50, 18, Color.Empty, FormManager.Fonts.Tahoma10Bold, DrawElementPosition.Center, 100);
 				}
 				Assert.Contains(Enumerable.Range(0, 100 * 36).Select(i => bitmap.GetPixel(i % 100, i / 100).ToArgb()), argb => argb == Color.Black.ToArgb());
+			}
+		}
+
+		[Fact]
+		public void J01d_AFailedStartShowsTheErrorThenEndsTheProgram()
+		{
+			// A copy of the program that cannot write its preferences: a folder stands in their file's place.
+			string copy = Path.Combine(Path.GetTempPath(), "ValvaTixFailedStart");
+			if (Directory.Exists(copy)) Directory.Delete(copy, true);
+			Directory.CreateDirectory(Path.Combine(copy, "data/preferences.dat"));
+			foreach (string file in Directory.GetFiles(Dir)) File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
+			using (Process program = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(copy, "ValvaTixPDA.exe") + "\"") { UseShellExecute = false, RedirectStandardInput = true }))
+			{
+				program.StandardInput.Close();
+				// Ok on the "ERROR GRAVE" box, once it is shown: the program ends, with no exception.
+				WaitFor(() => { User("search --name ERROR key --window %1 Return"); return program.HasExited; }, 60);
+				Assert.Equal(0, program.ExitCode);
 			}
 		}
 

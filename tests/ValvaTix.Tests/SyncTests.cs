@@ -104,10 +104,11 @@ namespace ValvaTix.Tests
 			Assert.Contains("UpdateOperarios : Deny", File.ReadAllText(prefs));
 			Press(conf, "rmsOperarios");
 			Assert.Contains("UpdateOperarios : Allow", File.ReadAllText(prefs));
-			foreach (string[] server in new[] { new[] { "localhost", "47091" }, new[] { "127.0.0.1", "" + CentralPort } })
+			foreach (string[] server in new[] { new[] { "localhost", "47091" }, new[] { "::1", "47091" }, new[] { "127.0.0.1", "" + CentralPort } })
 			{
 				Ui(() => { ((TextBox)Get(conf, "txbServer")).Text = server[0]; ((TextBox)Get(conf, "tnbPort")).Text = server[1]; });
 				Assert.Contains("SynchronizationServer : " + server[0] + "\nSynchronizationPort : " + server[1] + "\n", File.ReadAllText(prefs).Replace("\r", ""));
+				Assert.Equal(server[0], new ProfileManager().SynchronizationServer); // as read at the next start
 			}
 			Key(conf, Keys.F1);
 			WaitFor(() => Current == Sync);
@@ -119,8 +120,12 @@ namespace ValvaTix.Tests
 		{
 			OpenSync();
 			File.Delete(CentralOut);
-			Ui(() => Data.InsertLectura(101, 1500, When, 0, ""));
+			Ui(() => { Data.InsertLectura(101, 1500, When, 0, ""); Data.InsertLectura(103, 1400, When, 3, "fuga | grifo"); });
 			int routes = Program.ManagerRoute.Count;
+			// While the tables are committed the run is still on, with its finished operations on record.
+			string commit = null;
+			SynchronizationEventHandler committing = (o, e) => { if (e.Operation == "Actualizar base de datos") commit = Program.ManagerSynchronization.Synchronizing + Program.ManagerSynchronization.OperationsDone; };
+			Program.ManagerSynchronization.OperationStarted += committing;
 			var d = Tables();
 			d["contadores"].Add("Nuevo|Calle Este 1|05/06/2024 07:08:09|-1|10|60|5|45|9101|S9101|50|5|True");
 			d["rutas"].Add("9|Este");
@@ -129,9 +134,12 @@ namespace ValvaTix.Tests
 			d["configuracion"].Add("DeviceType : PDA-WM5|SobreescConfigPDA : True|PermitirCambioConfLocalPDA : True|GoToMeasureAfterScanner : Deny|");
 
 			string log = Synchronize(d, CentralOut);
+			Program.ManagerSynchronization.OperationStarted -= committing;
 			foreach (string step in new[] { "1 contadores a añadir recibidos", "Lecturas eliminadas", "Orden-rutas actualizados", "Configuración actualizada" })
 				Assert.Contains(step, log);
+			Assert.StartsWith("True;", commit);
 			Assert.Contains("0|05/06/2024 07:08:09|1500|101|\n", File.ReadAllText(CentralOut));
+			Assert.Contains("3|05/06/2024 07:08:09|1400|103|fuga | grifo\n", File.ReadAllText(CentralOut));
 			Assert.Equal(0, Data.LecturaActualTable.Count);
 			DataManager fresh = new DataManager();
 			Assert.Equal(-1, fresh.ContadorTable.FindByNumContador(101).fk_lecturaActual);
@@ -218,11 +226,11 @@ namespace ValvaTix.Tests
 			d["configuracion"].AddRange(new[] {
 				"DeviceType : PDA-WM5|SobreescConfigPDA : False|BatteryMediumLevel : 41|",
 				"DeviceType : PDA-WM6|SobreescConfigPDA : True|BatteryLowLevel : 11|",
-				"DeviceType : PDA-WM5|SobreescConfigPDA : True|GoToMeasureAfterScanner : Prompt|",
+				"DeviceType : PDA-WM5|SobreescConfigPDA : True|GoToMeasureAfterScanner : Prompt|SynchronizationServer : ::1|",
 				"DeviceType : PDA-WM5|SobreescConfigPDA : True|PermitirCambioConfLocalPDA : False|" });
 			Assert.Contains("Configuración actualizada", Synchronize(d, CentralOut));
-			Assert.Equal(new object[] { medium, low, PreferenceStates.Prompt, true },
-				new object[] { profile.BatteryMediumLevel, profile.BatteryLowLevel, profile.GoToMeasureAfterScanner, profile.PermitirCambioConfLocalPDA });
+			Assert.Equal(new object[] { medium, low, PreferenceStates.Prompt, true, "::1" },
+				new object[] { profile.BatteryMediumLevel, profile.BatteryLowLevel, profile.GoToMeasureAfterScanner, profile.PermitirCambioConfLocalPDA, profile.SynchronizationServer });
 			BackToMenu();
 		}
 

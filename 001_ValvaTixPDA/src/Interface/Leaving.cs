@@ -243,14 +243,15 @@ namespace ValvaTix.PDA.Interface
 
 		/// <summary>
 		/// A non-null timer field means the wrong-password lockout is running, so the background
-		/// turns red; null gives the normal background.
+		/// turns red; null gives the normal background, or the green one set once the program closes.
 		/// </summary>
 		protected override void OnPaintBackground(PaintEventArgs e)
 		{
 			// Coloreamos el background en función del estado de la variable timer
 			if (timer == null)
 			{
-				backImage = Program.ManagerImage.SelectBack;
+				if (backImage != Program.ManagerImage.SelectBackGreen)
+					backImage = Program.ManagerImage.SelectBack;
 			}
 			else
 			{

@@ -57,6 +57,9 @@ namespace ValvaTix.PDA.Interface
             {
                 components.Dispose();
             }
+            // A form closed without CloseForm (a failed start) still writes out its log.
+            if (disposing && writer != null)
+                writer.Close();
             base.Dispose(disposing);
         }
 
@@ -127,17 +130,17 @@ namespace ValvaTix.PDA.Interface
         {
             try
             {
-                // A failed write is swallowed so logging never breaks the load. The text box is
-                // still refreshed in every case.
+                // A failed write is swallowed so logging never breaks the load. The text box shows
+                // the message first and is still refreshed in every case.
                 try
                 {
-                    this.writer.WriteLine(message);
-
                     this.txbLog.Text += message + "\r\n";
                     // Puts the caret on the last character so ScrollToCaret keeps the newest line
                     // in view.
                     this.txbLog.SelectionStart = this.txbLog.TextLength - 1;
                     this.txbLog.ScrollToCaret();
+
+                    this.writer.WriteLine(message);
                 }
                 catch
                 {

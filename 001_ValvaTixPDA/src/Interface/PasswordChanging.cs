@@ -113,9 +113,8 @@ namespace ValvaTix.PDA.Interface
 
         private void rbt2_Click(object sender, EventArgs e)
         {
-            // Both boxes must be non-empty. Text of only spaces passes here and is trimmed to
-            // empty before the check.
-            if (txbNewPass.TextLength > 0 && txbOldPass.TextLength > 0)
+            // Both boxes must be non-empty; a new password of only spaces counts as empty.
+            if (txbNewPass.Text.Trim().Length > 0 && txbOldPass.TextLength > 0)
             {
                 // Salir runs whether or not the old password matched. On a mismatch the stored
                 // password is left as it was.
@@ -189,9 +188,9 @@ namespace ValvaTix.PDA.Interface
 
             if (e.KeyCode == Keys.F2)
             {
-                if (txbOldPass.TextLength > 0 && txbNewPass.TextLength > 0)
+                if (txbOldPass.TextLength > 0 && txbNewPass.Text.Trim().Length > 0)
                 {
-                    CheckAndChange(txbOldPass.Text, txbNewPass.Text);
+                    CheckAndChange(txbOldPass.Text.Trim(), txbNewPass.Text.Trim());
                     this.Salir();
                     return;
                 }

@@ -216,7 +216,8 @@ namespace ValvaTix.PDA.Interface
 		{
 			pnlContadores.Controls.Clear();
 			// Rebuilding starts from an empty panel and map so each button maps to exactly one
-			// NumContador of the block shown.
+			// NumContador of the block shown. The old buttons are disposed, not only removed.
+			foreach (RoundButton old in OrdenRutaButtons.Keys) old.Dispose();
 			OrdenRutaButtons.Clear();
 
 			if (contadoresToShow != null && contadoresToShow.Length > 0)

@@ -204,7 +204,8 @@ namespace ValvaTix.PDA.Interface
             ordenBtnRutas = new List<RoundButton>(rutasNoPresentadas.Length);
             // Buttons are rebuilt from scratch each time, so btnRutas and ordenBtnRutas must be
             // emptied together. A button's list position must equal its row on screen for the
-            // keyboard index to match.
+            // keyboard index to match. The old buttons are disposed, not only removed.
+            foreach (RoundButton old in btnRutas.Keys) old.Dispose();
             btnRutas.Clear();
             // Clearing the panel also removes lblNoRutas, which is why it is given pnlRoutes as
             // parent again when there are no routes.

@@ -111,7 +111,7 @@ namespace ValvaTix.PDA.Synchronization
 
         /// <summary>
         /// Handshake: sends HelloPDA and expects HelloDSK. If a socket already exists, no handshake
-        /// is done and the state just becomes Connected.
+        /// is done and the state just becomes Connected; a failed handshake drops its socket.
         /// </summary>
         public void Connect()
         {
@@ -126,10 +126,14 @@ namespace ValvaTix.PDA.Synchronization
                 }
                 catch (Exception e)
                 {
+                    Reset();
                     throw new SynchonizationException("Error estableciendo conexión: " + e.Message, this.UID);
                 }
                 if (ReceiveMessage() != "HelloDSK")
+                {
+                    Reset();
                     throw new SynchonizationException("Error estableciendo conexión", this.UID);
+                }
             }
             synchronizationState = SynchronizationProtocolStates.Connected;
         }
@@ -154,6 +158,7 @@ namespace ValvaTix.PDA.Synchronization
                     }
                     catch (Exception e)
                     {
+                        Reset();
                         throw new SynchonizationException("Error cerrando conexión: " + e.Message, this.UID);
                     }
                     if (s != "GoodByeDSK")

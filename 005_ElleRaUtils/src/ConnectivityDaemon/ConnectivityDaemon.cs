@@ -16,6 +16,7 @@ namespace ElleRa.Utils.ConnectivityDaemon
 		ConnectivityStatus lastStatus;
 		bool end;
 		bool running;
+		Thread thread;
 		public delegate void ConnectivityChanged(ConnectivityStatus status);
 
 
@@ -76,8 +77,9 @@ namespace ElleRa.Utils.ConnectivityDaemon
 
 		public void Start(string threadName)
 		{
-			// Each call starts a new thread; the flags are set after it starts.
-			Thread thread = new Thread(new ThreadStart(TestCradleDaemon));
+			// Each call starts a new thread, which replaces the one polling so far; the flags are
+			// set after it starts.
+			thread = new Thread(new ThreadStart(TestCradleDaemon));
 			thread.Name = threadName;
 			thread.Start();
 			running = true;
@@ -98,11 +100,12 @@ namespace ElleRa.Utils.ConnectivityDaemon
 			while(true)
 			{
 				Thread.Sleep(millisecondsSleep);
-				if(end)
+				if(end || thread != Thread.CurrentThread)
 					break;
 				LastStatus = IsCradled();
 			}
-			running = false;
+			if(thread == Thread.CurrentThread)
+				running = false;
 		}
 
 		public ConnectivityStatus Status

@@ -61,14 +61,14 @@ namespace ValvaTix.PDA.DataModel {
 
             Contador c = obj as Contador;
             return c.NumContador == NumContador 
-                && c.Direccion.Equals(Direccion)
-                && c.Abonado.Equals(Abonado)
+                && Equals(c.Direccion, Direccion)
+                && Equals(c.Abonado, Abonado)
                 && c.FechaUltimaLectura == FechaUltimaLectura 
                 && c.M3UltimaLectura == M3UltimaLectura 
                 && c.EstimadorMenor == EstimadorMenor
                 && c.EstimadorMayor == EstimadorMayor
                 && c.PrevConsumo == PrevConsumo
-                && c.NumSerie.Equals(NumSerie)
+                && Equals(c.NumSerie, NumSerie)
                 && c.IndicadorConsAlto == IndicadorConsAlto
                 && c.IndicadorConsBajo == IndicadorConsBajo;
         }
@@ -503,7 +503,8 @@ namespace ValvaTix.PDA.DataModel {
 		
 		public object FromStringDeserialize(string str)
 		{
-			string[] tokens = str.Split( new char[]{'|' } );
+			// The incidence text is the last field, so it keeps any '|' it holds.
+			string[] tokens = str.Split( new char[]{'|' }, 5 );
 			if( tokens.Length != 5 )
 				throw new ArgumentException("Given string does not contain a LecturaConIncidencia serialization");
 			
@@ -629,7 +630,8 @@ namespace ValvaTix.PDA.DataModel {
                 if (s == null || s.Length <= 0)
                     continue;
 
-                string[] preferenceKeyValue = s.Split(SplitDelimiter);
+                // Split at the first delimiter only, so a value may itself hold one.
+                string[] preferenceKeyValue = s.Split(SplitDelimiter, 2);
                 if (preferenceKeyValue != null && preferenceKeyValue.Length == 2)
                     Preferences.Add(preferenceKeyValue[0].Trim(), preferenceKeyValue[1].Trim());
             }
