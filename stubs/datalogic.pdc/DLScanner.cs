@@ -1,5 +1,5 @@
 // Stand-in for the Datalogic scanner SDK (datalogic.pdc) for running the program on desktop Mono:
-// only the members the program uses (001_ValvaTixPDA/src/PDAScanner.cs). Each line of standard input read while
+// only the members the program uses (src/ValvaTix/PDA/PDAScanner.cs). Each line of standard input read while
 // the scanner is enabled is one scan; EOF ends the reader quietly. Soft-trigger calls do nothing.
 using System;
 using System.Threading;
