@@ -382,7 +382,7 @@ namespace ValvaTix.PDA
         }
 
         public ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.ContadorRow InsertContador(int NumContador, string Direccion, string Abonado,
-            int M3UltimaLEctura, DateTime FechaUltimaLectura, int PrevConsumo, int EstimadorMayor, int EstimadorMenor, String NumSerie,
+            int M3UltimaLectura, DateTime FechaUltimaLectura, int PrevConsumo, int EstimadorMayor, int EstimadorMenor, String NumSerie,
             int IndicadorConsAlto, int IndicadorConsBajo)
         {
             try 
@@ -391,7 +391,7 @@ namespace ValvaTix.PDA
                 newContadorRow.BeginEdit();
 
                 newContadorRow.NumContador = NumContador;
-                newContadorRow.M3UltimaLectura = M3UltimaLEctura;
+                newContadorRow.M3UltimaLectura = M3UltimaLectura;
                 newContadorRow.FechaUltimaLectura = FechaUltimaLectura;
                 // -1 means the meter has no current reading. IsContadorAlreadyMeasured depends on
                 // this value.
@@ -503,7 +503,7 @@ namespace ValvaTix.PDA
 
         #region Update Utils
 
-        public ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.ContadorRow UpdateContador(int NumContador, string Direccion, string Abonado, int M3UltimaLEctura, 
+        public ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.ContadorRow UpdateContador(int NumContador, string Direccion, string Abonado, int M3UltimaLectura, 
             DateTime FechaUltimaLectura, int PrevConsumo, int EstimadorMayor, int EstimadorMenor, String NumSerie)
         {
             try 
@@ -515,7 +515,7 @@ namespace ValvaTix.PDA
                 }
                 cont.BeginEdit();
 
-                cont.M3UltimaLectura = M3UltimaLEctura;
+                cont.M3UltimaLectura = M3UltimaLectura;
                 cont.FechaUltimaLectura = FechaUltimaLectura;
                 // Updating a meter also drops its link to the current reading, so the meter counts
                 // as unread again. The high and low consumption indicators are left unchanged
@@ -907,9 +907,7 @@ namespace ValvaTix.PDA
                     {
                         if (Program.ManagerRoute.RouteFollowed.CurrentMeasure != null)//estoy en una ruta posicionado en algun contador
                         {
-                            int currentNumber = Program.ManagerRoute.RouteFollowed.CurrentMeasure.NumContador;
-
-                            if (numContador != currentNumber)
+                            if (numContador != Program.ManagerRoute.RouteFollowed.CurrentMeasure.NumContador)
                             {
                                 // The answer here only decides whether the route cursor moves to
                                 // the scanned meter. Whether measuring goes ahead depends on the

@@ -106,7 +106,7 @@ namespace ValvaTix.PDA
 		/// <summary>Current LocalBattery (updated every second)</summary>
 		public static byte LocalBattery;
 		public static bool AlertShown = false;
-		public static bool LastAlertT = true;
+		public static bool BatteryWasAboveLowLevel = true;
 		public static DateTime LastAlertTime = DateTime.Now;
 		#endregion
 		#region Form Loading
@@ -178,7 +178,7 @@ namespace ValvaTix.PDA
 		/// <value>The form manager.</value>
 		public static FormManager ManagerForm { get { return formManager; } }
 		#endregion
-		#region DataController
+		#region DataManager
 		/// <summary>Gets the data manager for database functions, Lectura, Ruta, Operario, OrdenRuta and Contador</summary>
 		/// <value>The data manager for all database operations.</value>
 		public static DataManager ManagerData { get { return dataManager; } }
@@ -237,9 +237,9 @@ namespace ValvaTix.PDA
 			{
 				Thread.CurrentThread.Name = "Program Main Thread (TM)";
 				State = ApplicationStates.Starting;
-				AtomicTimer myTimer = new AtomicTimer ();
-				AtomicTimer timer = new AtomicTimer ();
-				timer.Start ();
+				AtomicTimer stepTimer = new AtomicTimer ();
+				AtomicTimer loadTimer = new AtomicTimer ();
+				loadTimer.Start ();
 				
 				// The background is shown before the loading form so the loading form sits above
 				// it.
@@ -251,7 +251,7 @@ namespace ValvaTix.PDA
 				ShowLoadingForm ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "CARGANDO..." });
 				
-				myTimer.Start ();
+				stepTimer.Start ();
 				
 				try
 				{
@@ -260,7 +260,7 @@ namespace ValvaTix.PDA
 					scanner = new PDAScanner ();
 					scanner.InitScanner ();
 					loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- PdaScanner creado en " +
-					                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
+					                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
 				}
 				catch (Exception)
 				{
@@ -273,65 +273,64 @@ namespace ValvaTix.PDA
 				
 				// The daemon is created here but only started once every manager, including the
 				// synchronization manager its callback refers to, has been built.
-				ConnectivityDaemon.ConnectivityChanged callback = SynchronizationManager.OnDeviceConnected;
-				connectivityDaemon = new ConnectivityDaemon (null, callback, 60);
+				connectivityDaemon = new ConnectivityDaemon (null, SynchronizationManager.OnDeviceConnected, 60);
 				
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- Creando DataManager" });
 				dataManager = new DataManager ();
-				myTimer.Start ();
+				stepTimer.Start ();
 				// Reading each table property here triggers its load, so the time taken per table
 				// shows on the loading form; the value itself is discarded.
 				object table = ManagerData.ContadorTable;
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "  Contador en " + 
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				table = ManagerData.LecturaActualTable;
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "  Lectura en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				table = ManagerData.OperarioTable;
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "  Operario en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				table = ManagerData.RutaTable;
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "  Ruta en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				table = ManagerData.OrdenRutaTable;
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "  OrdenRuta en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
 				
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- DataManager creado" });
-				myTimer.Start ();
+				stepTimer.Start ();
 				synchronizationManager = new SynchronizationManager ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- SynchronizationManager creado en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				profileManager = new ProfileManager ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- ProfileManager creado en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				routeManager = new RouteManager ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- RouteManager creado en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
 				
-				myTimer.Start ();
+				stepTimer.Start ();
 				imageManager = ImageManager.CreateAndInitialize ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- ImageManager creado en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
-				myTimer.Start ();
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
+				stepTimer.Start ();
 				formManager = FormManager.CreateAndInitialize ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- FormManager creado en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
 
 
-				myTimer.Start ();
+				stepTimer.Start ();
 				connectivityDaemon.Start ();
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "- ConnectivityDaemon iniciado en " +
-				                                                   MinutesAndSecondsFromMilliseconds (myTimer.Stop ()) });
+				                                                   MinutesAndSecondsFromMilliseconds (stepTimer.Stop ()) });
 
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "-> Tiempo de carga: " +
-				                                                   MinutesAndSecondsFromMilliseconds (timer.Stop ()) });
+				                                                   MinutesAndSecondsFromMilliseconds (loadTimer.Stop ()) });
 
 				loadingForm.Invoke (loadingForm.LoggerDelegate, new object[]{ "SISTEMA CARGADO..." });
 
@@ -384,15 +383,15 @@ namespace ValvaTix.PDA
 		{
 			try
 			{
-				SYSTEM_POWER_STATUS_EX tsps = new SYSTEM_POWER_STATUS_EX ();
+				SYSTEM_POWER_STATUS_EX powerStatus = new SYSTEM_POWER_STATUS_EX ();
 
 				while (!stopInfo)
 				{
 					// A return of 1 means the status was filled in; on any other result the last
 					// known battery level is kept.
-					if (GetSystemPowerStatusEx (tsps, false) == 1)
+					if (GetSystemPowerStatusEx (powerStatus, false) == 1)
 					{
-						LocalBattery = tsps.BatteryLifePercent;
+						LocalBattery = powerStatus.BatteryLifePercent;
 					}
 					
 					LocalTime = DateTime.Now;
@@ -409,21 +408,21 @@ namespace ValvaTix.PDA
 		}
 		
 		/// <summary>Checks battery and shows alert if is in low level.</summary>
-		/// <param name="f">The form where alert must be showed</param>
-		public static void ShowLowBatteryAlert (Form f)
+		/// <param name="form">The form where alert must be showed</param>
+		public static void ShowLowBatteryAlert (Form form)
 		{
 			// Only the form currently on top and visible shows the alert, and AlertShown stops a
 			// second alert while one dialog is already open.
-			if (f.Visible && ManagerForm.CurrentForm == f && !AlertShown)
+			if (form.Visible && ManagerForm.CurrentForm == form && !AlertShown)
 			{
 				if (LocalBattery <= ManagerProfile.BatteryLowLevel)
 				{
-					// LastAlertT is true when the battery was above the low level on the last
+					// BatteryWasAboveLowLevel is true when the battery was above the low level on the last
 					// check, so the first drop below it alerts at once.
-					if (LastAlertT)
+					if (BatteryWasAboveLowLevel)
 					{
 						LastAlertTime = DateTime.Now;
-						LastAlertT = false;
+						BatteryWasAboveLowLevel = false;
 						
 						AlertShown = true;
 						FormManager.MessageBox.ShowDialog ("BATERIA BAJA", MessageBoxButtons.OK);
@@ -431,8 +430,7 @@ namespace ValvaTix.PDA
 					}
 					else
 					{
-						TimeSpan span = DateTime.Now.Subtract (LastAlertTime);
-						if (span.TotalMinutes >= MinutesBetweenAlerts)
+						if (DateTime.Now.Subtract (LastAlertTime).TotalMinutes >= MinutesBetweenAlerts)
 						{
 							LastAlertTime = DateTime.Now;
 							
@@ -443,7 +441,7 @@ namespace ValvaTix.PDA
 					}
 				}
 				else
-					LastAlertT = true;
+					BatteryWasAboveLowLevel = true;
 			}
 		}
 
@@ -480,11 +478,11 @@ namespace ValvaTix.PDA
 		#endregion
 
 		/// <summary>Starts the loading form.</summary>
-		private static void StartoadingForm()
+		private static void StartLoadingForm()
 		{
-			Thread t = new Thread (ShowLoadingForm);
-			t.Name = "Loading";
-			t.Start ();
+			Thread thread = new Thread (ShowLoadingForm);
+			thread.Name = "Loading";
+			thread.Start ();
 			
 			// Runs right after the thread starts, when loadingForm may still be null or not yet
 			// shown.

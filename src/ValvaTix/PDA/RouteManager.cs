@@ -260,8 +260,7 @@ namespace ValvaTix.PDA
 		public void DeleteOrdenRuta(AguasDatabaseDataSet.OrdenRutaRow row)
 		{
 			int contador = (int)row["fk_Contador", DataRowVersion.Original];
-			int ruta = (int)row["fk_Ruta", DataRowVersion.Original];
-			Route route = Find (ruta);
+			Route route = Find ((int)row["fk_Ruta", DataRowVersion.Original]);
 			if (route != null)
 				route.RemoveContador (contador);
 		}

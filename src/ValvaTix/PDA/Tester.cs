@@ -9,7 +9,7 @@ namespace ValvaTix.PDA
 	{
 		public static void DoTest(long minutes)
 		{
-			double d = 1f;
+			double busyWork = 1f;
 			Random random = new Random();
 			int numContador = 0;
 			using (StreamWriter sw = new StreamWriter (@"\iterDateTimes.txt", false))
@@ -21,12 +21,12 @@ namespace ValvaTix.PDA
 			}
 
 			AtomicTimer timer = new AtomicTimer ();
-			int itv = 0;
-			long m = 0;
+			int iteration = 0;
+			long elapsedMinutes = 0;
 			timer.Start ();
 			// A negative minutes value runs the loop until the process is stopped; otherwise it
 			// ends once the whole minutes elapsed since the start reach the limit.
-			while (minutes < 0 || m < minutes)
+			while (minutes < 0 || elapsedMinutes < minutes)
 			{
 				try
 				{
@@ -34,7 +34,7 @@ namespace ValvaTix.PDA
 				}
 				catch (Exception) 
 				{
-					d = 1f;
+					busyWork = 1f;
 				}
 
 				if (Program.ScannerAvailable)
@@ -45,7 +45,7 @@ namespace ValvaTix.PDA
 				}
 				
 				for (int i = 0; i<10000; i++)
-					d *= random.NextDouble ();
+					busyWork *= random.NextDouble ();
 				
 				numContador++;
 				// Steps forward 1 to 9 at a time, wrapping modulo 3010, until a number exists in
@@ -65,16 +65,15 @@ namespace ValvaTix.PDA
 				}
 				catch (Exception) 
 				{
-					d = 1f;
+					busyWork = 1f;
 				}
 
-				itv++;
+				iteration++;
 				// The file is reopened in append mode each iteration, so every line already
 				// written survives if the device loses power mid-run.
 				using (StreamWriter sw = new StreamWriter (@"\iterDateTimes.txt", true))
 				{
-					string toWrite = "· " + itv + " | " + Program.LocalBattery + "% | " + DateTime.Now;
-					sw.WriteLine (toWrite);
+					sw.WriteLine ("· " + iteration + " | " + Program.LocalBattery + "% | " + DateTime.Now);
 				}
 
 				if (IterationDone != null)
@@ -86,16 +85,15 @@ namespace ValvaTix.PDA
 				}
 				catch (Exception)
 				{
-					d = 2f;
+					busyWork = 2f;
 				}
 				// With the 4 second shot, each iteration lasts about 19 seconds plus the insert,
-				// so m is checked roughly three times a minute.
+				// so elapsedMinutes is checked roughly three times a minute.
 				System.Threading.Thread.Sleep (15000);
 
-				TimeSpan elapsed = TimeSpan.FromMilliseconds (timer.Stop ());
 				// Truncated to whole minutes, so a 5 minute test stops on the first check at or
 				// after 5:00 elapsed.
-				m = (long)elapsed.TotalMinutes;
+				elapsedMinutes = (long)TimeSpan.FromMilliseconds (timer.Stop ()).TotalMinutes;
 			}
 
 			try
@@ -104,7 +102,7 @@ namespace ValvaTix.PDA
 			}
 			catch (Exception) 
 			{
-				d = 1f;
+				busyWork = 1f;
 			}
 		}
 
