@@ -162,14 +162,14 @@ namespace ValvaTix.PDA
             }
         }
 
-        private IncidenceForm incidencigForm;
+        private IncidenceForm incidenceForm;
         public IncidenceForm IncidencingForm
         {
             get
             {
-                if (incidencigForm == null)
-                    incidencigForm = new IncidenceForm();
-                return incidencigForm;
+                if (incidenceForm == null)
+                    incidenceForm = new IncidenceForm();
+                return incidenceForm;
             }
         }
 
@@ -327,7 +327,7 @@ namespace ValvaTix.PDA
         #endregion
         #endregion
         #region Changing methods
-        #region Reveal log window
+        #region Jump to login
         public void ShowLogin()
         {
             /*
@@ -374,7 +374,7 @@ namespace ValvaTix.PDA
             ShowForm(Measure);
         }
         #endregion
-        #region Jump to configure meter
+        #region Jump to configure
         public void ShowConfigure()
         {
             // When the profile forbids changing the local configuration, the select form is shown
@@ -437,7 +437,7 @@ namespace ValvaTix.PDA
         #endregion
         #endregion Changing Methods
         #region Preference Confirmation Dialogs
-        #region Al·lowed already measured
+        #region Allowed already measured
         /// <summary>
         /// Asks for preference allow already measured when 
         /// </summary>
@@ -603,7 +603,7 @@ namespace ValvaTix.PDA
         /// Delegate when application is searching for connections in the background.
         /// </summary>
         /// <returns></returns>
-        public static bool AskStartSyncronization()
+        public static bool AskStartSynchronization()
         {
             // This prompt does not depend on any profile preference; it is shown every time a
             // connection is detected.

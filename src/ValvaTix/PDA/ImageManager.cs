@@ -16,9 +16,9 @@ namespace ValvaTix.PDA
         private Image routeButton;
         private Image measureButton;
         private Image configureButton;
-        private Image buttonButton;
-        private Image clickedButtonButton;
-        private Image disabledButtonButton;
+        private Image selectButtonButton;
+        private Image selectClickedButtonButton;
+        private Image selectDisabledButtonButton;
         private Image selectBack;
         private Image selectBackRed;
         private Image selectBackGreen;
@@ -30,13 +30,13 @@ namespace ValvaTix.PDA
         private Image security;
         private Image securityRed;
 
-               /// <summary>
-               /// Backing field for MedirBack.
-               /// </summary>
-               private Image medirBack;
+        /// <summary>
+        /// Backing field for MedirBack.
+        /// </summary>
+        private Image medirBack;
 
         /// <summary>
-        /// Shared by Nud2Btn, Nud2BtnClicked and Nud3BtnDisabled.
+        /// Backing fields for Nud2Btn, Nud2BtnClicked and Nud2BtnDisabled.
         /// </summary>
         private Image nud2Btn;
         private Image nud2BtnClicked;
@@ -287,12 +287,12 @@ namespace ValvaTix.PDA
         {
             get
             {
-                if ( buttonButton == null)
+                if ( selectButtonButton == null)
                 {
-                    buttonButton =
+                    selectButtonButton =
                         Drawing.GraphicsDrawer.OpenImage( SelectButtonFile );
                 }
-                return buttonButton;
+                return selectButtonButton;
             }
         }
 
@@ -300,12 +300,12 @@ namespace ValvaTix.PDA
         {
             get
             {
-                if ( clickedButtonButton == null)
+                if ( selectClickedButtonButton == null)
                 {
-                    clickedButtonButton =
+                    selectClickedButtonButton =
                         Drawing.GraphicsDrawer.OpenImage( SelectClickedButtonFile );
                 }
-                return clickedButtonButton;
+                return selectClickedButtonButton;
             }
         }
 
@@ -313,12 +313,12 @@ namespace ValvaTix.PDA
         {
             get
             {
-                if ( disabledButtonButton == null)
+                if ( selectDisabledButtonButton == null)
                 {
-                    disabledButtonButton =
+                    selectDisabledButtonButton =
                         Drawing.GraphicsDrawer.OpenImage( SelectDisabledButtonFile );
                 }
-                return disabledButtonButton;
+                return selectDisabledButtonButton;
             }
         }
 
@@ -482,7 +482,7 @@ namespace ValvaTix.PDA
         /// <summary>
         /// Caches into nud2BtnDisabled and loads Nud2BtnDisabledFile.
         /// </summary>
-        public Image Nud3BtnDisabled
+        public Image Nud2BtnDisabled
         {
             get
             {
@@ -1198,8 +1198,7 @@ namespace ValvaTix.PDA
         /// </summary>
         public static ImageManager CreateAndInitialize()
         {
-            ImageManager imageManager = new ImageManager();
-            return imageManager;
+            return new ImageManager();
         }
     }
 }

@@ -582,18 +582,17 @@ namespace ValvaTix.PDA
         }
 
         //Función que establece una preferencia a la vez a partir de la string de la preferencia
-        public void SetPreference(string str)
+        public void SetPreference(string line)
         {
             // Expects one "key : value" line. Null or empty input is ignored.
-            if (str == null || str.Length <= 0)
+            if (line == null || line.Length <= 0)
                 return;
             // Split at the first delimiter only, so a value may itself hold one (an IPv6 server).
-            string[] keyValue = str.Trim().Split(PDAConfiguration.SplitDelimiter, 2);
+            string[] keyValue = line.Trim().Split(PDAConfiguration.SplitDelimiter, 2);
             // The line is dropped if it has no delimiter.
             if (keyValue == null || keyValue.Length != 2)
                 return;
-            KeyValuePair<string, string> kvp = new KeyValuePair<string, string>(keyValue[0].Trim(), keyValue[1].Trim());
-            this.SetPreference(kvp);
+            this.SetPreference(new KeyValuePair<string, string>(keyValue[0].Trim(), keyValue[1].Trim()));
         }
         //Función que establece una preferencia a la vez a partir de la clave y el valor
         public void SetPreference(KeyValuePair<string, string> kvp)
@@ -696,8 +695,8 @@ namespace ValvaTix.PDA
             this.preferences[ProfileManager.UpdateOrdenRutasString] = PreferenceStates.Allow;
             this.preferences[ProfileManager.UpdateRutasString] = PreferenceStates.Allow;
             this.preferences[ProfileManager.GoToMeasureAfterScannerString] = PreferenceStates.Prompt;
-            this.synchronizationPort = 7090;
-            this.synchronizationServer = "PPP_PEER";
+            this.synchronizationPort = SynchronizationManager.DefaultPort;
+            this.synchronizationServer = SynchronizationManager.DefaultHost;
             this.batteryMediumLevel = 50;
             this.batteryLowLevel = 15;
             this.SetLeavingPassword("147");
@@ -717,14 +716,12 @@ namespace ValvaTix.PDA
             // Passing false overwrites the file rather than appending to it.
             using (StreamWriter writer = new StreamWriter(fileName, false))
             {
-                string strPreference;
                 foreach (KeyValuePair<string, PreferenceStates> kvp in this.preferences)
                 {
                     // Written as "Key : Value". The spaces are removed again by the Trim calls in
                     // SetPreference, and bools are written as True or False so that Boolean.Parse
                     // can read them back.
-                    strPreference = kvp.Key + " : " + kvp.Value.ToString();
-                    writer.WriteLine(strPreference);
+                    writer.WriteLine(kvp.Key + " : " + kvp.Value.ToString());
                 }
                 writer.WriteLine("SynchronizationServer : " + synchronizationServer);
                 writer.WriteLine("SynchronizationPort : " + synchronizationPort);

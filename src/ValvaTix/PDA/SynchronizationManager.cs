@@ -56,7 +56,7 @@ namespace ValvaTix.PDA
         /// <summary>
         /// Delegado para actualizar el formulario de sincronización de información
         /// </summary>
-        public Interface.SynchronizationForm.SynchronizationFormRefresher SRF;
+        public Interface.SynchronizationForm.SynchronizationFormRefresher SyncFormRefresher;
         private Thread worker;
         /// <summary>
         /// A single event-args instance is reused and overwritten before every raise. Handlers that
@@ -212,7 +212,7 @@ namespace ValvaTix.PDA
         public SynchronizationManager()
         {
             mShowSyncForm = new Interface.SynchronizationForm.ShowSynchronizationForm(ShowSyncForm);
-            SRF = new Interface.SynchronizationForm.SynchronizationFormRefresher(RefreshSynchronizationForm);
+            SyncFormRefresher = new Interface.SynchronizationForm.SynchronizationFormRefresher(RefreshSynchronizationForm);
 
             // The manager subscribes to its own event, so operationsDone is updated before or
             // alongside any external handlers, in subscription order.
@@ -233,8 +233,8 @@ namespace ValvaTix.PDA
             operationsDone = operationsDone + ";" + e.Operation + ";";
             // Handlers run on the worker thread, so the screen refresh is marshalled to the UI
             // thread through Invoke.
-            if (SRF != null)
-                Program.ManagerForm.Synchronization.Invoke(SRF);
+            if (SyncFormRefresher != null)
+                Program.ManagerForm.Synchronization.Invoke(SyncFormRefresher);
         }
 
         /// <summary>
@@ -243,16 +243,15 @@ namespace ValvaTix.PDA
         /// <param name="status">Estado de conectividad del dispositivo.</param>
         public static void OnDeviceConnected(ConnectivityDaemon.ConnectivityStatus status)
         {
-            // Only a change to Connected prompts the user, and only once someone has logged in.
+            // Only a change to Cradled prompts the user, and only once someone has logged in.
             if (status != ConnectivityDaemon.ConnectivityStatus.Cradled)
                 return;
 
             if (!Program.ManagerProfile.UserIdentified)
                 return;
-            Boolean startSync = FormManager.AskStartSyncronization();
             // The prompt answer is checked before the form delegate, and the form is shown through
             // Invoke on the UI thread.
-            if (startSync
+            if (FormManager.AskStartSynchronization()
                 && mShowSyncForm != null)
                 Program.ManagerForm.Synchronization.Invoke(mShowSyncForm);
         }
@@ -555,13 +554,13 @@ namespace ValvaTix.PDA
                 operationStarted(this,defaultEventArgs);
             }
 
-            bool sendOK = false;
+            bool asServer = false;
 
             switch (operation)
             {
                 case "Actualizar lecturas":
                     this.UpdateLecturasConIncidencia();
-                    sendOK = true;
+                    asServer = true;
                     break;
                 case "Actualizar contadores":
                     this.GetContadores();
@@ -581,9 +580,9 @@ namespace ValvaTix.PDA
                 default: throw new InvalidOperationException("Operación no reconocida");
             }
 
-            // sendOK is true only for "Actualizar lecturas", the one operation that only sends and
+            // asServer is true only for "Actualizar lecturas", the one operation that only sends and
             // receives no bundles.
-            synchronizer.EndOperation(sendOK, true);
+            synchronizer.EndOperation(asServer, true);
 
             if (operationFinished != null)
             {
@@ -636,7 +635,7 @@ namespace ValvaTix.PDA
             // set on each pass, or values from the previous row would be sent.
             LecturaConIncidencia lectura = new LecturaConIncidencia();
 
-            int currRow=0;
+            int sentCount=0;
             for (int i = 0; i < Program.ManagerData.ContadorTable.Count; i++)
             {
                 rowContador = Program.ManagerData.ContadorTable[i];
@@ -657,13 +656,13 @@ namespace ValvaTix.PDA
                         synchronizer.SendLecturaConIncidencia(lectura, false);
                         // This counts only readings actually sent. Meters without a reading, or
                         // whose reading row is not found, are not counted.
-                        currRow++;
+                        sentCount++;
                     }
                 }
             }
             if (operationAdvanced != null)
             {
-                defaultEventArgs.Message = currRow + " lecturas enviadas";
+                defaultEventArgs.Message = sentCount + " lecturas enviadas";
                 operationAdvanced(this, defaultEventArgs);
             }
 
@@ -726,16 +725,16 @@ namespace ValvaTix.PDA
                 // rows to update, then rows to insert. The receive calls must keep that order to
                 // match the stream.
                 IList<Contador> contadorBuffer = synchronizer.ReceiveContadorBundle();
-                Contador contadorRow;
+                Contador receivedContador;
                 AguasDatabaseDataSet.ContadorRow rowContador;
 
                 //Borrar registros
                 int currRow = 0;
                 for (currRow = 0; currRow < contadorBuffer.Count; currRow++)
                 {
-                    contadorRow = contadorBuffer[currRow];
+                    receivedContador = contadorBuffer[currRow];
                     // Deletes are located by NumContador, the key the server sends back.
-                    rowContador = Program.ManagerData.ContadorTable.FindByNumContador(contadorRow.NumContador);
+                    rowContador = Program.ManagerData.ContadorTable.FindByNumContador(receivedContador.NumContador);
                     rowContador.Delete();
                 }
                 if (operationAdvanced != null)
@@ -749,17 +748,17 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (; currRow < contadorBuffer.Count; currRow++)
                 {
-                    contadorRow = contadorBuffer[currRow];
+                    receivedContador = contadorBuffer[currRow];
 
-                    Program.ManagerData.UpdateContador(contadorRow.NumContador,
-                                                               contadorRow.Direccion,
-                                                               contadorRow.Abonado,
-                                                               contadorRow.M3UltimaLectura,
-                                                               contadorRow.FechaUltimaLectura,
-                                                               contadorRow.PrevConsumo,
-                                                               contadorRow.EstimadorMayor,
-                                                               contadorRow.EstimadorMenor,
-                                                               contadorRow.NumSerie);
+                    Program.ManagerData.UpdateContador(receivedContador.NumContador,
+                                                               receivedContador.Direccion,
+                                                               receivedContador.Abonado,
+                                                               receivedContador.M3UltimaLectura,
+                                                               receivedContador.FechaUltimaLectura,
+                                                               receivedContador.PrevConsumo,
+                                                               receivedContador.EstimadorMayor,
+                                                               receivedContador.EstimadorMenor,
+                                                               receivedContador.NumSerie);
                 }
                 if (operationAdvanced != null)
                 {
@@ -772,21 +771,21 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (; currRow < contadorBuffer.Count; currRow++)
                 {
-                    contadorRow = contadorBuffer[currRow];
+                    receivedContador = contadorBuffer[currRow];
 
                     // Inserts carry IndicadorConsAlto and IndicadorConsBajo, but updates do not
                     // pass them.
-                    Program.ManagerData.InsertContador(contadorRow.NumContador,
-                                                  contadorRow.Direccion,
-                                                  contadorRow.Abonado,
-                                                  contadorRow.M3UltimaLectura,
-                                                  contadorRow.FechaUltimaLectura,
-                                                  contadorRow.PrevConsumo,
-                                                  contadorRow.EstimadorMayor,
-                                                  contadorRow.EstimadorMenor,
-                                                  contadorRow.NumSerie,
-                                                    contadorRow.IndicadorConsAlto,
-                                                    contadorRow.IndicadorConsBajo);
+                    Program.ManagerData.InsertContador(receivedContador.NumContador,
+                                                  receivedContador.Direccion,
+                                                  receivedContador.Abonado,
+                                                  receivedContador.M3UltimaLectura,
+                                                  receivedContador.FechaUltimaLectura,
+                                                  receivedContador.PrevConsumo,
+                                                  receivedContador.EstimadorMayor,
+                                                  receivedContador.EstimadorMenor,
+                                                  receivedContador.NumSerie,
+                                                    receivedContador.IndicadorConsAlto,
+                                                    receivedContador.IndicadorConsBajo);
                 }
                 if (operationAdvanced != null)
                 {
@@ -846,13 +845,13 @@ namespace ValvaTix.PDA
             {
                 //Borrar entradas
                 IList<Ruta> rutaBuffer = synchronizer.ReceiveRutabundle();
-                Ruta rutaRow;
+                Ruta receivedRuta;
                 int currRow=0;
                 for (currRow = 0; currRow < rutaBuffer.Count; currRow++)
                 {
-                    rutaRow = rutaBuffer[currRow];
+                    receivedRuta = rutaBuffer[currRow];
                     // Deletes are located by CodRuta.
-                    rowRuta = Program.ManagerData.RutaTable.FindByCodRuta(rutaRow.CodRuta);
+                    rowRuta = Program.ManagerData.RutaTable.FindByCodRuta(receivedRuta.CodRuta);
                     rowRuta.Delete();
                 }
                 if (operationAdvanced != null)
@@ -865,8 +864,8 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (currRow = 0; currRow < rutaBuffer.Count; currRow++)
                 {
-                    rutaRow = rutaBuffer[currRow];
-                    Program.ManagerData.UpdateRuta(rutaRow.Nombre, rutaRow.CodRuta);
+                    receivedRuta = rutaBuffer[currRow];
+                    Program.ManagerData.UpdateRuta(receivedRuta.Nombre, receivedRuta.CodRuta);
                 }
                 if (operationAdvanced != null)
                 {
@@ -878,8 +877,8 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (currRow = 0; currRow < rutaBuffer.Count; currRow++)
                 {
-                    rutaRow = rutaBuffer[currRow];
-                    Program.ManagerData.InsertRuta(rutaRow.Nombre, rutaRow.CodRuta);
+                    receivedRuta = rutaBuffer[currRow];
+                    Program.ManagerData.InsertRuta(receivedRuta.Nombre, receivedRuta.CodRuta);
                 }
                 if (operationAdvanced != null)
                 {
@@ -934,17 +933,17 @@ namespace ValvaTix.PDA
             try
             {
                 IList<OrdenRuta> ordenRutaBuffer = synchronizer.ReceiveOrdenRutaBundle();
-                OrdenRuta ordenRutaRow;
+                OrdenRuta receivedOrdenRuta;
 
                 //Borrar registros
                 int currRow = 0;
                 for (currRow = 0; currRow < ordenRutaBuffer.Count; currRow++)
                 {
-                    ordenRutaRow = ordenRutaBuffer[currRow];
+                    receivedOrdenRuta = ordenRutaBuffer[currRow];
                     // Order-route rows are keyed by the pair of meter and route, so both are
                     // needed to find the row.
-                    rowOrdenRuta = Program.ManagerData.OrdenRutaTable.FindByfk_Contadorfk_Ruta(ordenRutaRow.fk_Contador,
-                                                                                          ordenRutaRow.fk_Ruta);
+                    rowOrdenRuta = Program.ManagerData.OrdenRutaTable.FindByfk_Contadorfk_Ruta(receivedOrdenRuta.fk_Contador,
+                                                                                          receivedOrdenRuta.fk_Ruta);
                     rowOrdenRuta.Delete();
                 }
                 if (operationAdvanced != null)
@@ -957,8 +956,8 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (currRow = 0; currRow < ordenRutaBuffer.Count; currRow++)
                 {
-                    ordenRutaRow = ordenRutaBuffer[currRow];
-                    Program.ManagerData.UpdateOrdenRuta(ordenRutaRow.fk_Contador,ordenRutaRow.fk_Ruta, ordenRutaRow.orden);
+                    receivedOrdenRuta = ordenRutaBuffer[currRow];
+                    Program.ManagerData.UpdateOrdenRuta(receivedOrdenRuta.fk_Contador,receivedOrdenRuta.fk_Ruta, receivedOrdenRuta.orden);
                 }
                 if (operationAdvanced != null)
                 {
@@ -970,8 +969,8 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (currRow = 0; currRow < ordenRutaBuffer.Count; currRow++)
                 {
-                    ordenRutaRow = ordenRutaBuffer[currRow];
-                    Program.ManagerData.InsertOrdenRuta(ordenRutaRow.orden, ordenRutaRow.fk_Contador, ordenRutaRow.fk_Ruta);
+                    receivedOrdenRuta = ordenRutaBuffer[currRow];
+                    Program.ManagerData.InsertOrdenRuta(receivedOrdenRuta.orden, receivedOrdenRuta.fk_Contador, receivedOrdenRuta.fk_Ruta);
                 }
                 if (operationAdvanced != null)
                 {
@@ -1025,15 +1024,15 @@ namespace ValvaTix.PDA
             try
             {
                 IList<Operario> operarioBuffer = synchronizer.ReceiveOperarioBundle();
-                Operario operarioRow;
+                Operario receivedOperario;
 
                 //Borrar registros
                 int currRow = 0;
                 for (currRow = 0; currRow < operarioBuffer.Count; currRow++)
                 {
-                    operarioRow = operarioBuffer[currRow];
+                    receivedOperario = operarioBuffer[currRow];
                     // Deletes are located by login.
-                    rowOperario = Program.ManagerData.OperarioTable.FindBylogin(operarioRow.login);
+                    rowOperario = Program.ManagerData.OperarioTable.FindBylogin(receivedOperario.login);
                     rowOperario.Delete();
                 }
                 if (operationAdvanced != null)
@@ -1046,9 +1045,9 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (currRow = 0; currRow < operarioBuffer.Count; currRow++)
                 {
-                    operarioRow = operarioBuffer[currRow];
+                    receivedOperario = operarioBuffer[currRow];
 
-                    Program.ManagerData.UpdateOperario(operarioRow.login, operarioRow.password, operarioRow.nombre);
+                    Program.ManagerData.UpdateOperario(receivedOperario.login, receivedOperario.password, receivedOperario.nombre);
                 }
                 if (operationAdvanced != null)
                 {
@@ -1060,10 +1059,10 @@ namespace ValvaTix.PDA
                 currRow = 0;
                 for (currRow = 0; currRow < operarioBuffer.Count; currRow++)
                 {
-                    operarioRow = operarioBuffer[currRow];
-                    Program.ManagerData.InsertOperario(operarioRow.login,
-                                              operarioRow.password,
-                                              operarioRow.nombre);
+                    receivedOperario = operarioBuffer[currRow];
+                    Program.ManagerData.InsertOperario(receivedOperario.login,
+                                              receivedOperario.password,
+                                              receivedOperario.nombre);
                 }
                 if (operationAdvanced != null)
                 {
@@ -1108,8 +1107,7 @@ namespace ValvaTix.PDA
                         {
                             // Keys and values are cast to string, so an entry of any other type
                             // throws InvalidCastException and fails the run.
-                            KeyValuePair<string, string> keyValue = new KeyValuePair<string, string>((string)setting.Key, (string)setting.Value);
-                            Program.ManagerProfile.SetPreference(keyValue);
+                            Program.ManagerProfile.SetPreference(new KeyValuePair<string, string>((string)setting.Key, (string)setting.Value));
                         }
                         // The loop stops after the first matching record, so later matching
                         // records are ignored.
