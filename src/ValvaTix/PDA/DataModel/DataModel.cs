@@ -240,7 +240,7 @@ namespace ValvaTix.PDA.DataModel {
 
 		private static IToStringSerializer contadorStringSerializer;
 		private static IToStringSerializer lecturaStringSerializer;
-		private static IToStringSerializer operariosStringSerializer;
+		private static IToStringSerializer operarioStringSerializer;
 		private static IToStringSerializer rutaStringSerializer;
 		private static IToStringSerializer ordenRutaStringSerializer;
 		private static IToStringSerializer pdaConfigurationSerializer;
@@ -319,9 +319,9 @@ namespace ValvaTix.PDA.DataModel {
         {
             get
             {
-                if (operariosStringSerializer == null)
-                    operariosStringSerializer = new OperarioStringSerializer();
-                return operariosStringSerializer;
+                if (operarioStringSerializer == null)
+                    operarioStringSerializer = new OperarioStringSerializer();
+                return operarioStringSerializer;
             }
         }
 

@@ -40,10 +40,10 @@ namespace ValvaTix.PDA.DataModel {
             Ordenes.Remove(orden.OrdenRutaKeyString);
         }
 
-        public void RemoveOrdenRuta(int contador, int orden) {
-            // This builds the key as "contador|orden", e.g. 12 and 3 give "12|3". It matches only
+        public void RemoveOrdenRuta(int contador, int ruta) {
+            // This builds the key as "contador|ruta", e.g. 12 and 3 give "12|3". It matches only
             // if OrdenRutaKeyString uses the same format.
-            Ordenes.Remove(contador + "|" + orden);
+            Ordenes.Remove(contador + "|" + ruta);
         }
 
         public int Count {
@@ -53,7 +53,7 @@ namespace ValvaTix.PDA.DataModel {
         }
 
         /// <summary>
-        /// The second argument is joined into the key the same way as orden in RemoveOrdenRuta; a
+        /// The second argument is joined into the key the same way as ruta in RemoveOrdenRuta; a
         /// missing key throws KeyNotFoundException.
         /// </summary>
         public OrdenRuta this[int contador, int ruta] {

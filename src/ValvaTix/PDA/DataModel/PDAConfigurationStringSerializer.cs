@@ -33,8 +33,7 @@ namespace ValvaTix.PDA.DataModel
             for (int i = 0; i < temp_pairs.Length; i++)
                 cfg_pairs.Add(temp_pairs[i]);
                                        
-            PDAConfiguration config = new PDAConfiguration(cfg_pairs);
-            return config;
+            return new PDAConfiguration(cfg_pairs);
         }
 
         #endregion

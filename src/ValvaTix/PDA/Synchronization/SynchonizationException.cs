@@ -23,7 +23,7 @@ namespace ValvaTix.PDA.Synchronization
 
 		#endregion
 
-		#region Constuctors
+		#region Constructors
 
 		/// <summary>
 		/// This constructor passes no message, so Message is the base default.

@@ -1,7 +1,3 @@
-#region Using directives
-
-#endregion
-
 namespace ValvaTix.PDA.Synchronization
 {
 	/// <summary>

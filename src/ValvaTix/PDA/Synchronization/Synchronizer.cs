@@ -21,7 +21,7 @@ namespace ValvaTix.PDA.Synchronization
         /// instance whose UID matches the current sync.
         /// </summary>
         static int uid=1;
-        string hostURL;
+        string host;
         int port;
         TcpClient linkSocket;
         StreamWriter linkWriter;
@@ -35,7 +35,7 @@ namespace ValvaTix.PDA.Synchronization
         {
             get { return thisUid; }
         }
-        Stream sincronizationStream
+        Stream LinkStream
         {
             get
             {
@@ -58,7 +58,7 @@ namespace ValvaTix.PDA.Synchronization
                 {
                     try
                     {
-                        linkWriter = new StreamWriter(sincronizationStream);
+                        linkWriter = new StreamWriter(LinkStream);
                     }
                     catch { return null; }
                 }
@@ -74,7 +74,7 @@ namespace ValvaTix.PDA.Synchronization
                 {
                     try
                     {
-                        linkReader = new StreamReader(sincronizationStream);
+                        linkReader = new StreamReader(LinkStream);
                     }
                     catch { return null; }
                 }
@@ -87,9 +87,9 @@ namespace ValvaTix.PDA.Synchronization
             get { return synchronizationState; }
         }
 
-        public Synchronizer(string hostURL, int port)
+        public Synchronizer(string host, int port)
         {
-            this.hostURL = hostURL;
+            this.host = host;
             this.port = port;
             this.thisUid = uid;
             uid++;
@@ -121,7 +121,7 @@ namespace ValvaTix.PDA.Synchronization
                 try
                 {
                     linkSocket = new TcpClient();
-                    linkSocket.Connect(hostURL, port);
+                    linkSocket.Connect(host, port);
                     SendMessage("HelloPDA");
                 }
                 catch (Exception e)
@@ -265,8 +265,7 @@ namespace ValvaTix.PDA.Synchronization
         }
         public void SendInt(int number)
         {
-            string s = string.Empty + number;
-            SendMessage(s);
+            SendMessage(string.Empty + number);
         }
         /// <summary>
         /// Sends the NoMore marker that ends an open-ended object sequence; ReceiveObject maps it
@@ -281,36 +280,31 @@ namespace ValvaTix.PDA.Synchronization
         {
             if (waitGet)
                 WaitGetRequest();
-            IToStringSerializer serializer = DataModelSerializers.LecturaStringSerializer;
-            this.SendObject(serializer, lectura);
+            this.SendObject(DataModelSerializers.LecturaStringSerializer, lectura);
         }
         public void SendContador(Contador contador, bool waitGet)
         {
             if (waitGet)
                 WaitGetRequest();
-            IToStringSerializer serializer = DataModelSerializers.ContadorStringSerializer;
-            this.SendObject(serializer, contador);
+            this.SendObject(DataModelSerializers.ContadorStringSerializer, contador);
         }
         public void SendOrdenRuta(OrdenRuta ordenruta, bool waitGet)
         {
             if (waitGet)
                 WaitGetRequest();
-            IToStringSerializer serializer = DataModelSerializers.OrdenRutaStringSerializer;
-            this.SendObject(serializer, ordenruta);
+            this.SendObject(DataModelSerializers.OrdenRutaStringSerializer, ordenruta);
         }
         public void SendOperario(Operario operario, bool waitGet)
         {
             if (waitGet)
                 WaitGetRequest();
-            IToStringSerializer serializer = DataModelSerializers.OperarioStringSerializer;
-            this.SendObject(serializer, operario);
+            this.SendObject(DataModelSerializers.OperarioStringSerializer, operario);
         }
         public void SendRuta(Ruta ruta, bool waitGet)
         {
             if (waitGet)
                 WaitGetRequest();
-            IToStringSerializer serializer = DataModelSerializers.RutaStringSerializer;
-            this.SendObject(serializer, ruta);
+            this.SendObject(DataModelSerializers.RutaStringSerializer, ruta);
         }
         /// <summary>
         /// Joins operation names with '|', so a list of "A", "B" and "C" is sent as "A|B|C". A null
@@ -333,8 +327,7 @@ namespace ValvaTix.PDA.Synchronization
             string s = this.ReceiveMessage();
             // A non-numeric line throws FormatException here, which is not wrapped in
             // SynchonizationException.
-            int i = int.Parse(s);
-            return i;
+            return int.Parse(s);
         }
         protected object ReceiveObject(IToStringSerializer serializer)
         {
@@ -390,37 +383,27 @@ namespace ValvaTix.PDA.Synchronization
         public Contador ReceiveContador(bool sendGet)
         {
             if (sendGet) this.SendMessage("Get");
-            IToStringSerializer serializer = DataModelSerializers.ContadorStringSerializer;
-            Contador ret = (Contador)ReceiveObject(serializer);
-            return ret;
+            return (Contador)ReceiveObject(DataModelSerializers.ContadorStringSerializer);
         }
         public Ruta ReceiveRuta(bool sendGet)
         {
             if (sendGet) this.SendMessage("Get");
-            IToStringSerializer serializer = DataModelSerializers.RutaStringSerializer;
-            Ruta ret = (Ruta)ReceiveObject(serializer);
-            return ret;
+            return (Ruta)ReceiveObject(DataModelSerializers.RutaStringSerializer);
         }
         public OrdenRuta ReceiveOrdenRuta(bool sendGet)
         {
             if (sendGet) this.SendMessage("Get");
-            IToStringSerializer serializer = DataModelSerializers.OrdenRutaStringSerializer;
-            OrdenRuta ret = (OrdenRuta)ReceiveObject(serializer);
-            return ret;
+            return (OrdenRuta)ReceiveObject(DataModelSerializers.OrdenRutaStringSerializer);
         }
         public Operario ReceiveOperario(bool sendGet)
         {
             if (sendGet) this.SendMessage("Get");
-            IToStringSerializer serializer = DataModelSerializers.OperarioStringSerializer;
-            Operario ret = (Operario)ReceiveObject(serializer);
-            return ret;
+            return (Operario)ReceiveObject(DataModelSerializers.OperarioStringSerializer);
         }
         public PDAConfiguration ReceiveConfiguration(bool sendGet)
         {
             if (sendGet) this.SendMessage("Get");
-            IToStringSerializer serializer = DataModelSerializers.PDAConfigurationSerializer;
-            PDAConfiguration ret = (PDAConfiguration)ReceiveObject(serializer);
-            return ret;
+            return (PDAConfiguration)ReceiveObject(DataModelSerializers.PDAConfigurationSerializer);
         }
         /// <summary>
         /// Reads a count line, then exactly that many objects without Get requests. An entry is
@@ -468,9 +451,9 @@ namespace ValvaTix.PDA.Synchronization
         }
         public System.Collections.Generic.IList<PDAConfiguration> ReceivePDAConfigurationBundle()
         {
-            int nOperarios = this.ReceiveInt();
+            int nConfiguraciones = this.ReceiveInt();
             System.Collections.Generic.IList<PDAConfiguration> list = new List<PDAConfiguration>();
-            for (int i = 0; i < nOperarios; i++)
+            for (int i = 0; i < nConfiguraciones; i++)
             {
                 list.Add(this.ReceiveConfiguration(false));
             }
