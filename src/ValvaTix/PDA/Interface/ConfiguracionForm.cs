@@ -27,7 +27,7 @@ namespace ValvaTix.PDA.Interface
 		private Image backImage = null;
 
 		private delegate void EnableDisableSyncButton(bool enabled);
-		private EnableDisableSyncButton EDSB = null;
+		private EnableDisableSyncButton enableDisableSyncButton = null;
 
 		public ConfiguracionForm()
 		{
@@ -282,7 +282,7 @@ namespace ValvaTix.PDA.Interface
 			rbtSync.ClickBackImage = Program.ManagerImage.SelectRouteClickedButton;
 			rbtSync.DisabledImage = Program.ManagerImage.SelectRouteDisabledButton;
 			rbtSync.KeyColor = GraphicsDrawer.KeyColor;
-			// Sync starts disabled and is only enabled by a Connected notification from the
+			// Sync starts disabled and is only enabled by a Cradled notification from the
 			// connectivity daemon.
 			rbtSync.Enabled = false;
 			rbtSync.Font = FormManager.Fonts.Tahoma10Bold;
@@ -295,15 +295,14 @@ namespace ValvaTix.PDA.Interface
 			rbtDefecto.Font = FormManager.Fonts.Tahoma10Bold;
 
 			// Inicializamos el daemon que nos avisa de la conectividad
-			ElleRa.Utils.ConnectivityDaemon.ConnectivityDaemon.ConnectivityChanged CCD = new ElleRa.Utils.ConnectivityDaemon.ConnectivityDaemon.ConnectivityChanged(this.EnableSyncOnConnectivity);
 			// Without a daemon no notification ever arrives, so Sync stays disabled for the life
 			// of the form.
 			if(Program.connectivityDaemon != null)
-				Program.connectivityDaemon.AddNotifyDelegate(CCD);
+				Program.connectivityDaemon.AddNotifyDelegate(new ElleRa.Utils.ConnectivityDaemon.ConnectivityDaemon.ConnectivityChanged(this.EnableSyncOnConnectivity));
 
 
 			// Necesario para que el delegado pueda ser invocado
-			EDSB = new EnableDisableSyncButton(this.SetSyncButtonAvailability);
+			enableDisableSyncButton = new EnableDisableSyncButton(this.SetSyncButtonAvailability);
 
 			rmsMostrarLeidos.StateTexts = new string[] {"Mostrar contadores medidos", "Esconder contadores medidos"};
 			rmsMostrarLeidos.ImageToShow = null;
@@ -378,10 +377,10 @@ namespace ValvaTix.PDA.Interface
 			
 			// A one-second timer drives the clock and the low-battery check. It stays local
 			// because the form keeps it alive through its Tick handler.
-			Timer ct = new Timer();
-			ct.Tick += new EventHandler(InfoTimer);
-			ct.Interval = 1000;
-			ct.Enabled = true;
+			Timer timer = new Timer();
+			timer.Tick += new EventHandler(InfoTimer);
+			timer.Interval = 1000;
+			timer.Enabled = true;
 		}
 
 		/// <summary>
@@ -441,7 +440,7 @@ namespace ValvaTix.PDA.Interface
 				enableButton = false;
 
 			// Llamamos el delegado para habilitar o deshabilitar el botón
-			Program.ManagerForm.Configure.Invoke(EDSB, new object[] {enableButton});
+			Program.ManagerForm.Configure.Invoke(enableDisableSyncButton, new object[] {enableButton});
 		}
 	
 		private void rbtSync_Click(object sender, EventArgs e)

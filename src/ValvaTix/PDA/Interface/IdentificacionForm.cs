@@ -157,8 +157,7 @@ namespace ValvaTix.PDA.Interface
             // Prefills the login of the first operator row when the table has any rows.
             if (this.tableOperario.Count > 0)
             {
-                ValvaTix.PDA_CE.Database.AguasDatabaseDataSet.OperarioRow operario = this.tableOperario[0];
-                this.txbOperario.Text = operario.login + "";
+                this.txbOperario.Text = this.tableOperario[0].login + "";
             }
             else
             {
@@ -179,15 +178,15 @@ namespace ValvaTix.PDA.Interface
             this.rbt2.Font = FormManager.Fonts.Tahoma10Bold;
             this.rbt2.Parent = this;
 
-            // Battery check runs every 60 seconds for the form's lifetime. TimerTick2 acts only
+            // Battery check runs every 60 seconds for the form's lifetime. TimerTick acts only
             // when this form is the current visible one.
-            Timer timer2 = new Timer();
-            timer2.Interval = 60000;
-            timer2.Tick += new EventHandler(TimerTick2);
-            timer2.Enabled = true;
+            Timer batteryTimer = new Timer();
+            batteryTimer.Interval = 60000;
+            batteryTimer.Tick += new EventHandler(TimerTick);
+            batteryTimer.Enabled = true;
         }
 
-        private void TimerTick2(object sender, EventArgs e)
+        private void TimerTick(object sender, EventArgs e)
         {
             if (this.Visible && Program.ManagerForm.CurrentForm == this)
             {

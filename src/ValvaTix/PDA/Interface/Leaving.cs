@@ -166,7 +166,6 @@ namespace ValvaTix.PDA.Interface
 		{
 			this.backImage = Program.ManagerImage.SelectBack;
 
-			// 
 			rbt1.BackImage = Program.ManagerImage.Btn100x26G;
 			rbt1.ClickBackImage = Program.ManagerImage.Btn100x26CG;
 			rbt1.DisabledImage = Program.ManagerImage.Btn100x26DG;
@@ -174,7 +173,6 @@ namespace ValvaTix.PDA.Interface
 			rbt1.Font = FormManager.Fonts.Tahoma10Bold;
 			rbt1.Parent = this;
 
-			// 
 			rbt2.BackImage = Program.ManagerImage.Btn100x26G;
 			rbt2.ClickBackImage = Program.ManagerImage.Btn100x26CG;
 			rbt2.DisabledImage = Program.ManagerImage.Btn100x26DG;
@@ -182,7 +180,6 @@ namespace ValvaTix.PDA.Interface
 			rbt2.Font = FormManager.Fonts.Tahoma10Bold;
 			rbt2.Parent = this;
 
-			// 
 			rbt3.BackImage = Program.ManagerImage.Btn100x26G;
 			rbt3.ClickBackImage = Program.ManagerImage.Btn100x26CG;
 			rbt3.DisabledImage = Program.ManagerImage.Btn100x26DG;
@@ -190,15 +187,15 @@ namespace ValvaTix.PDA.Interface
 			rbt3.Parent = this;
 			rbt3.Font = FormManager.Fonts.Tahoma10Bold;
 
-			// This is a local, so the timer field stays null and the background is not painted red
-			// by this periodic timer.
-			Timer timer = new Timer();
-			timer.Interval = 1000 * 60; //60s
-			timer.Tick += new EventHandler(TimerTick2);
-			timer.Enabled = true;
+			// batteryTimer is a local, not the timer field, so the field stays null and the background
+			// is not painted red by this periodic timer.
+			Timer batteryTimer = new Timer();
+			batteryTimer.Interval = 1000 * 60; //60s
+			batteryTimer.Tick += new EventHandler(BatteryTimerTick);
+			batteryTimer.Enabled = true;
 		}
 
-		private void TimerTick2(object sender, EventArgs e)
+		private void BatteryTimerTick(object sender, EventArgs e)
 		{
 			// Runs every 60 s. Repaints and checks the battery only while this form is visible and
 			// current, which Leaving_GotFocus sets.

@@ -17,7 +17,7 @@ namespace ValvaTix.PDA.Interface {
 		private AguasDatabaseDataSet.ContadorRow contadorRow;
 		private int contadorID;
 		private bool savingMeasure;
-		private int measurIncidence;
+		private int measureIncidence;
 		private int incIndex;
 
 		public Image BackImage {
@@ -131,7 +131,6 @@ namespace ValvaTix.PDA.Interface {
 			rbt1.DisabledImage = Program.ManagerImage.Btn100x26DG;
 			rbt1.ImageToShow = null;
 			rbt1.Font = Fonts.Tahoma10Bold;
-			rbt1.Font = Fonts.Tahoma10Bold;
 
 			rbt2.BackImage = Program.ManagerImage.Btn100x26G;
 			rbt2.ClickBackImage = Program.ManagerImage.Btn100x26CG;
@@ -216,7 +215,7 @@ namespace ValvaTix.PDA.Interface {
 				GraphicsDrawer.DrawString( labInfo.Text, g, X, 65, Color.Red, Fonts.Tahoma10Bold, 240 );
 
 				string incidence = string.Empty;
-				switch ( this.measurIncidence ) {
+				switch ( this.measureIncidence ) {
 					case 1:
 						incidence = "Medida alta";
 						break;
@@ -225,7 +224,7 @@ namespace ValvaTix.PDA.Interface {
 						break;
 				}
 				if ( incidence.Length > 0 ) {
-					GraphicsDrawer.DrawString( incidence, g, 120, 243, Color.Red, Fonts.Tahoma10Bold, DrawElementPosition.Center, 230 );
+					GraphicsDrawer.DrawString( incidence, g, X, 243, Color.Red, Fonts.Tahoma10Bold, DrawElementPosition.Center, 230 );
 				}
 
 				GraphicsDrawer.DrawString( "Número de contador", g, 100, 83, fontColor, Fonts.Tahoma10Bold, DrawElementPosition.Center, 168 );
@@ -269,19 +268,19 @@ namespace ValvaTix.PDA.Interface {
 				labDireccion.Text = rowContador.Direccion;
 				txbnumContador.Text = "" + rowContador.NumContador;
 
-				int cons;
+				int proposedM3;
 				// A meter already read this round proposes its stored reading again and is marked
 				// "Releyendo". Otherwise the proposal is last reading plus expected consumption,
 				// for example 1200 + 35 = 1235.
 				if ( Program.ManagerData.IsContadorAlreadyMeasured( rowContador.NumContador ) ) {
-					cons = rowContador.M3UltimaLectura;
+					proposedM3 = rowContador.M3UltimaLectura;
 					labInfo.Text = "Releyendo";
 				} else {
-					cons = rowContador.PrevConsumo + rowContador.M3UltimaLectura;
+					proposedM3 = rowContador.PrevConsumo + rowContador.M3UltimaLectura;
 					labInfo.Text = string.Empty;
 				}
 
-				tnbM3.Text = "" + cons;
+				tnbM3.Text = "" + proposedM3;
 				tnbAnterior.Text = "" + rowContador.M3UltimaLectura;
 				this.measureInfo.BigInc = rowContador.EstimadorMayor;
 				this.measureInfo.SmallInc = rowContador.EstimadorMenor;
@@ -291,8 +290,7 @@ namespace ValvaTix.PDA.Interface {
 				rbtSmallIncSub.Text = "-" + this.measureInfo.SmallInc;
 				labNumContador.Text = "" + rowContador.NumContador;
 				if ( ruta != null && orden >= 0 ) {
-					string title = ruta.RouteName;
-					labRuta.Text = ruta.OrderInfoOf( rowContador.NumContador ) + " en " + title;
+					labRuta.Text = ruta.OrderInfoOf( rowContador.NumContador ) + " en " + ruta.RouteName;
 
 					if ( next == null ) {
 						labNextContador.Text = "Fuera de ruta";
@@ -371,7 +369,7 @@ namespace ValvaTix.PDA.Interface {
 			labNextContador.Text = string.Empty;
 			labNumContador.Text = string.Empty;
 			labInfo.Text = string.Empty;
-			this.measurIncidence = 0;
+			this.measureIncidence = 0;
 			this.measureInfo.PrevConsumo = 0;
 			this.measureInfo.SmallInc = 0;
 			this.measureInfo.BigInc = 0;
@@ -445,8 +443,7 @@ namespace ValvaTix.PDA.Interface {
 		private void rbtBuscarContador_Click( object sender, EventArgs e ) {
 			// An empty box does nothing. Otherwise the search runs on the box's numeric value.
 			if ( txbnumContador.TextLength > 0 ) {
-				int numContador = txbnumContador.NumericValue;
-				BuscarContador( numContador );
+				BuscarContador( txbnumContador.NumericValue );
 			}
 		}
 
@@ -465,8 +462,7 @@ namespace ValvaTix.PDA.Interface {
 		{
 			// A scan does not jump straight to a meter; the user confirms first, so a scan in the
 			// middle of a reading does not drop it.
-			bool buscar = FormManager.AskGoToMeasureAfterScanner();
-			if ( buscar )
+			if ( FormManager.AskGoToMeasureAfterScanner() )
 			{
 				BuscarContador(e.NumContador);
 			}
@@ -477,8 +473,7 @@ namespace ValvaTix.PDA.Interface {
 			if ( this.contadorRow == null ) {
 				return;
 			}
-			bool go2inci = FormManager.AskIncidence();
-			if ( go2inci ) {
+			if ( FormManager.AskIncidence() ) {
 				Program.ManagerForm.HideForm( this );
 				Program.ManagerForm.ShowIncidencing(this.ContadorID);
 			}
@@ -504,10 +499,10 @@ namespace ValvaTix.PDA.Interface {
 				return;
 			}
 			// The profile forbids saving out-of-range readings. tnbM3_TextChanged sets
-			// measurIncidence only under Deny, so this returns without asking. Under other
-			// settings, measurIncidence stays 0 and CheckGoodMeasure asks the user instead.
-			if ( ( this.measurIncidence == 1 && Program.ManagerProfile.AskTooHighMeasure == PreferenceStates.Deny ) ||
-				( this.measurIncidence == 2 && Program.ManagerProfile.AskTooLowMeasure == PreferenceStates.Deny ) ) {
+			// measureIncidence only under Deny, so this returns without asking. Under other
+			// settings, measureIncidence stays 0 and CheckGoodMeasure asks the user instead.
+			if ( ( this.measureIncidence == 1 && Program.ManagerProfile.AskTooHighMeasure == PreferenceStates.Deny ) ||
+				( this.measureIncidence == 2 && Program.ManagerProfile.AskTooLowMeasure == PreferenceStates.Deny ) ) {
 				// no guardamos
 				return;
 			}
@@ -530,7 +525,7 @@ namespace ValvaTix.PDA.Interface {
 				Program.ManagerRoute.MeasureNextContador();
 				// Clear only after a successful save. When the save is refused, the warning state
 				// stays for the reading still on screen.
-				this.measurIncidence = 0;
+				this.measureIncidence = 0;
 			}
 			this.savingMeasure = false;
 		}
@@ -566,19 +561,19 @@ namespace ValvaTix.PDA.Interface {
 			int maxm3 = this.contadorRow.M3UltimaLectura + this.contadorRow.IndicadorConsAlto;
 			int minm3 = this.contadorRow.M3UltimaLectura + this.contadorRow.IndicadorConsBajo;
 
-			// measurIncidence is set only when the profile denies the out-of-range case. That also
+			// measureIncidence is set only when the profile denies the out-of-range case. That also
 			// disables Ok, so GuardarLectura's early return and the red warning follow from this
 			// check.
 			if ( Program.ManagerProfile.AskTooHighMeasure == PreferenceStates.Deny &&
 				m3 > maxm3 ) {
-					this.measurIncidence = 1;
+					this.measureIncidence = 1;
 					rbt2.Enabled = false;
 			} else if ( Program.ManagerProfile.AskTooLowMeasure == PreferenceStates.Deny &&
 			           m3 < minm3 ) {
-					this.measurIncidence = 2;
+					this.measureIncidence = 2;
 					rbt2.Enabled = false;
 			} else {
-				measurIncidence = 0;
+				measureIncidence = 0;
 				rbt2.Enabled = true;
 			}
 

@@ -122,7 +122,7 @@ namespace ValvaTix.PDA.Interface
 
         public ShowDialogDelegate ShowDialogDel;
 
-        private Point p;
+        private Point panelLocation;
 
         public DialogResult ShowDialog(string message, MessageBoxButtons buttons)
         {
@@ -130,8 +130,8 @@ namespace ValvaTix.PDA.Interface
             // Reset on every call so a reused form slides up again from the start instead of
             // appearing already raised.
             infoPanel.Location = initialLocation;
-            p.X = initialLocation.X;
-            p.Y = initialLocation.Y;
+            panelLocation.X = initialLocation.X;
+            panelLocation.Y = initialLocation.Y;
 
             // Only MessageBoxButtons.OK hides Cancel; every other value shows it, and the result
             // is still only OK or Cancel.
@@ -169,16 +169,16 @@ namespace ValvaTix.PDA.Interface
             // was created, and raising it as it shows is not enough once its handle was made anew
             // (Mono): brought to the front while it slides in.
             BringToFront();
-            p.Y -= yStep;
+            panelLocation.Y -= yStep;
             // Clamp so the panel stops exactly with its bottom edge at initialLocation.Y. With y
             // 320, height 135 and a step of 10, it moves 320, 310 … 190, and the next step (180)
             // is clamped to 185, so it stops after 14 ticks.
-            p.Y = (p.Y < initialLocation.Y - infoPanel.Height) ? initialLocation.Y - infoPanel.Height : p.Y;
-            infoPanel.Location = p;
+            panelLocation.Y = (panelLocation.Y < initialLocation.Y - infoPanel.Height) ? initialLocation.Y - infoPanel.Height : panelLocation.Y;
+            infoPanel.Location = panelLocation;
 
             // A new timer is created on every ShowDialog call, so this one is disposed and dropped
             // once the slide ends.
-            if (p.Y <= initialLocation.Y - infoPanel.Height)
+            if (panelLocation.Y <= initialLocation.Y - infoPanel.Height)
             {
                 timer.Enabled = false;
                 timer.Dispose();

@@ -346,7 +346,7 @@ namespace ValvaTix.PDA.Interface
 
 					if (Program.ManagerRoute.RouteFollowed.CurrentMeasure != null)
 					{
-						int currMeasureInd = Program.ManagerRoute.RouteFollowed.CurrentMeasure.NumContador;
+						int currentNumContador = Program.ManagerRoute.RouteFollowed.CurrentMeasure.NumContador;
 						Int32 hSelectIndex;
 						RoundButton currMeasButton = null;
 
@@ -355,7 +355,7 @@ namespace ValvaTix.PDA.Interface
 						// selection falls back to the first button.
 						foreach (KeyValuePair<RoundButton, Int32> par in OrdenRutaButtons)
 						{
-							if (par.Value == currMeasureInd)
+							if (par.Value == currentNumContador)
 							{
 								currMeasButton = par.Key;
 								break;
@@ -385,11 +385,10 @@ namespace ValvaTix.PDA.Interface
 
 			// The tapped button is selected first so the highlight matches the meter that is
 			// opened.
-			Int32 idr = this.OrdenRutaButtons[btn];
-			Int32 currHSelectIndex = ordenVisibleButtons.IndexOf(sender as RoundButton);
-			SetHandSelectIndexTo(currHSelectIndex);
+			Int32 numContador = this.OrdenRutaButtons[btn];
+			SetHandSelectIndexTo(ordenVisibleButtons.IndexOf(sender as RoundButton));
 
-			Program.ManagerRoute.MeasureContador(idr);
+			Program.ManagerRoute.MeasureContador(numContador);
 		}
 
 		public void ShowFollowingRoute()
@@ -405,12 +404,12 @@ namespace ValvaTix.PDA.Interface
 
 		private void roundButton1_Click(object sender, EventArgs e)
 		{
-			ShowAdvance(-4);
+			ShowAdvance(-ButtonsPerPanel);
 		}
 
 		private void roundButton3_Click(object sender, EventArgs e)
 		{
-			ShowAdvance(4);
+			ShowAdvance(ButtonsPerPanel);
 		}
 
 		private void ShowAdvance(Int32 advance)
@@ -456,7 +455,7 @@ namespace ValvaTix.PDA.Interface
 			{
 				// Left and Right page by four, the same as the small arrow buttons and
 				// ButtonsPerPanel.
-				int advance = 4;
+				int advance = ButtonsPerPanel;
 				if (e.KeyCode == Keys.Left)
 				{
 					advance = -advance;
@@ -472,8 +471,7 @@ namespace ValvaTix.PDA.Interface
 					RoundButton rb = ordenVisibleButtons[handSelectIndex];
 					if (rb != null)
 					{
-						int contIndex = this.OrdenRutaButtons[rb];
-						Program.ManagerRoute.MeasureContador(contIndex);
+						Program.ManagerRoute.MeasureContador(this.OrdenRutaButtons[rb]);
 					}
 				}
 				catch
@@ -531,16 +529,14 @@ namespace ValvaTix.PDA.Interface
 		{
 			// A step of 32766 is used as "as far back as possible", so a route is only covered to
 			// its start if it has fewer meters than that.
-			Int32 total = (short.MaxValue - 1);
-			ShowAdvance(-total);
+			ShowAdvance(-(short.MaxValue - 1));
 		}
 
 		private void rbtTotalEnd_Click(object sender, EventArgs e)
 		{
 			// This is the same large step as the start button, forward, to reach the end of the
 			// route.
-			Int32 total = short.MaxValue - 1;
-			ShowAdvance(total);
+			ShowAdvance(short.MaxValue - 1);
 		}
 
 		private void rbtBigIncBack_Click(object sender, EventArgs e)
@@ -555,12 +551,12 @@ namespace ValvaTix.PDA.Interface
 
 		private void rbtBack_Click(object sender, EventArgs e)
 		{
-			ShowAdvance(-4);
+			ShowAdvance(-ButtonsPerPanel);
 		}
 
 		private void rbtForward_Click(object sender, EventArgs e)
 		{
-			ShowAdvance(4);
+			ShowAdvance(ButtonsPerPanel);
 		}
 
 		private void rbt1_Click(object sender, EventArgs e)
@@ -577,7 +573,7 @@ namespace ValvaTix.PDA.Interface
 			// Calcular el primero
 			Program.ManagerRoute.RouteFollowed.SetShowToMeasure();
 			// Cargar los contadores
-			SelectContadoresInSelectedRuta(Program.ManagerRoute.RouteFollowed.GetBlock(4));
+			SelectContadoresInSelectedRuta(Program.ManagerRoute.RouteFollowed.GetBlock(ButtonsPerPanel));
 		}
 
 		private void RutaForm_KeyUp(object sender, KeyEventArgs e)

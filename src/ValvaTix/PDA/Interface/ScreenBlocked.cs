@@ -14,7 +14,7 @@ namespace ValvaTix.PDA.Interface
     {
         #region Atributos
 
-        private int incrementer;
+        private int testIterations;
         /// <summary>
         /// Progress through the sequence: 0 nothing matched, 1 after F1, 2 after F1-F2, 3 complete
         /// (the form then leaves).
@@ -141,16 +141,16 @@ namespace ValvaTix.PDA.Interface
             this.combinationState = 0;
 
             // The periodic battery check runs for the whole life of the form, hidden or not.
-            // TimerTick2 skips the work unless this form is the current visible one.
-            Timer timer2 = new Timer();
-            timer2.Interval = 60000;
-            timer2.Tick += new EventHandler(TimerTick2);
-            timer2.Enabled = true;
+            // BatteryTimerTick skips the work unless this form is the current visible one.
+            Timer batteryTimer = new Timer();
+            batteryTimer.Interval = 60000;
+            batteryTimer.Tick += new EventHandler(BatteryTimerTick);
+            batteryTimer.Enabled = true;
 
             Tester.IterationDone += new EventHandler(this.Tester_IterationDone);
         }
 
-        private void TimerTick2(object sender, EventArgs e)
+        private void BatteryTimerTick(object sender, EventArgs e)
         {
             if (this.Visible && Program.ManagerForm.CurrentForm == this)
             {
@@ -162,7 +162,7 @@ namespace ValvaTix.PDA.Interface
 
         private void Tester_IterationDone(object sender, EventArgs e)
         {
-            this.incrementer++;
+            this.testIterations++;
             this.Refresh();
         }
 
@@ -280,8 +280,7 @@ namespace ValvaTix.PDA.Interface
         {
             // Any key other than the one expected next resets to 0, including a wrong first key. A
             // reset also stops the timeout timer.
-            int currentState = this.combinationState;
-            switch (currentState)
+            switch (this.combinationState)
             {
                 case 0:
                     if (k == Keys.F1)

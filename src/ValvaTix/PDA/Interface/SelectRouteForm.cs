@@ -16,7 +16,7 @@ namespace ValvaTix.PDA.Interface
     public class SelectRouteForm : System.Windows.Forms.Form, IBackImaged
     {
         /// <summary>
-        /// Número de diferencias de botones de ruta que se movera cuando se use el boton rbtBigBack o el boton rbtBigFordward
+        /// Número de diferencias de botones de ruta que se movera cuando se use el boton rbtBigBack o el boton rbtBigForward
         /// </summary>
         private int bigInc;
         /// <summary>
@@ -199,9 +199,7 @@ namespace ValvaTix.PDA.Interface
         {
             Size size = new Size(btnWidth , btnHeight);
 
-            Route[] rutasNoPresentadas = routesToView;
-
-            ordenBtnRutas = new List<RoundButton>(rutasNoPresentadas.Length);
+            ordenBtnRutas = new List<RoundButton>(routesToView.Length);
             // Buttons are rebuilt from scratch each time, so btnRutas and ordenBtnRutas must be
             // emptied together. A button's list position must equal its row on screen for the
             // keyboard index to match. The old buttons are disposed, not only removed.
@@ -213,28 +211,28 @@ namespace ValvaTix.PDA.Interface
 
             if (routesToView.Length > 0)
             {
-                RoundButton RoutRBtn;
+                RoundButton routeButton;
 
                 // Rows start 3 px down and are 55 px tall: 3, 58, 113, 168. Four rows end at 223,
                 // just above the line drawn at y 224.
                 int startY = 3;
-                for (int i = 0; i < rutasNoPresentadas.Length; i++)
+                for (int i = 0; i < routesToView.Length; i++)
                 {
-                    RoutRBtn = new RoundButton();
-                    RoutRBtn.Location = new Point(0, startY);
-                    RoutRBtn.Size = size;
-                    RoutRBtn.BackColor = SystemColors.Info;
-                    RoutRBtn.ForeColor = SystemColors.Control;
-                    RoutRBtn.LineColor = RouteButtonNormalLineColor;
-                    RoutRBtn.TextColor = SystemColors.InfoText;
-                    RoutRBtn.LineWidth = 4;
-                    RoutRBtn.Text = rutasNoPresentadas[i].RouteName;
-                    RoutRBtn.Font = rndsFont;
-                    RoutRBtn.Click += new EventHandler(rndBtn_Click);
-                    pnlRoutes.Controls.Add(RoutRBtn);
+                    routeButton = new RoundButton();
+                    routeButton.Location = new Point(0, startY);
+                    routeButton.Size = size;
+                    routeButton.BackColor = SystemColors.Info;
+                    routeButton.ForeColor = SystemColors.Control;
+                    routeButton.LineColor = RouteButtonNormalLineColor;
+                    routeButton.TextColor = SystemColors.InfoText;
+                    routeButton.LineWidth = 4;
+                    routeButton.Text = routesToView[i].RouteName;
+                    routeButton.Font = rndsFont;
+                    routeButton.Click += new EventHandler(rndBtn_Click);
+                    pnlRoutes.Controls.Add(routeButton);
 
-                    btnRutas.Add(RoutRBtn, rutasNoPresentadas[i].CodRuta);
-                    ordenBtnRutas.Add(RoutRBtn);
+                    btnRutas.Add(routeButton, routesToView[i].CodRuta);
+                    ordenBtnRutas.Add(routeButton);
 
                     startY += btnHeight;
                 }
@@ -282,8 +280,7 @@ namespace ValvaTix.PDA.Interface
             // The route code comes from the dictionary, and the row highlight is moved to the
             // clicked button before the route is followed.
             int codRuta = btnRutas[sender as RoundButton];
-            int rutaIndex = ordenBtnRutas.IndexOf(sender as RoundButton);
-            SetHandSelectIndexTo(rutaIndex);
+            SetHandSelectIndexTo(ordenBtnRutas.IndexOf(sender as RoundButton));
             Program.ManagerRoute.FollowRoute(codRuta);
             Program.ManagerForm.Route.ShowFollowingRoute();
         }
@@ -398,9 +395,7 @@ namespace ValvaTix.PDA.Interface
             // The value is one below int.MaxValue, which goes far past any route count, so a
             // single move reaches the last block. Its negation in rbtTotalIni_Click, -2147483646,
             // is still a valid int.
-            int numInc = 2147483646;
-
-            ShowAdvance(numInc);
+            ShowAdvance(int.MaxValue - 1);
         }
 
         /// <summary>
@@ -410,9 +405,7 @@ namespace ValvaTix.PDA.Interface
         {
             // This is the same magnitude as in rbtTotalEnd_Click, negated to jump to the first
             // block.
-            int numInc = 2147483646;
-
-            ShowAdvance(-numInc);
+            ShowAdvance(-(int.MaxValue - 1));
         }
         #endregion
         #region EventosTeclado
@@ -480,8 +473,7 @@ namespace ValvaTix.PDA.Interface
                     RoundButton btn = ordenBtnRutas[handSelectIndex];
                     if (btn != null)
                     {
-                        int rutaCod = btnRutas[btn];
-                        Program.ManagerRoute.FollowRoute(rutaCod);
+                        Program.ManagerRoute.FollowRoute(btnRutas[btn]);
                         Program.ManagerForm.Route.ShowFollowingRoute();
                     }
                 }

@@ -28,9 +28,9 @@ namespace ValvaTix.PDA.Interface
         public SynchronizationForm()
         {
             InitializeComponent();
-            InitializeSnchronizationForm();
+            InitializeSynchronizationForm();
         }
-        public void InitializeSnchronizationForm()
+        public void InitializeSynchronizationForm()
         {
             backImage = Program.ManagerImage.SelectBack;
             GraphicsDrawer.SetToFullScreenWithMenu(this);
@@ -113,7 +113,7 @@ namespace ValvaTix.PDA.Interface
             Program.ManagerForm.ShowConfigure();
         }
         /// <summary>
-        /// Most do this!
+        /// Marks this form as the current one and sets the application state to Synchronizing.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -250,47 +250,45 @@ namespace ValvaTix.PDA.Interface
             Program.PaintBatteryInfo(e.Graphics);
             base.OnPaint(e);
 
-            String msg = Program.ManagerSynchronization.GetOperationsFromPreferences();
+            String operationsText = Program.ManagerSynchronization.GetOperationsFromPreferences();
 
             Graphics g = e.Graphics;
-            int soloX = 4; ;
-            int soloY = 10; ;
-            int suma = 16;
+            int x = 4;
+            int y = 10;
+            int lineHeight = 16;
 
             if (Program.ManagerSynchronization.Synchronizing)
             {
-                String msgdone = Program.ManagerSynchronization.OperationsDone;
+                String operationsDone = Program.ManagerSynchronization.OperationsDone;
                 GraphicsDrawer.DrawString("Realizando operaciones", g, 2, 9, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
-                soloX = 4;
                 // Each ';'-separated entry takes one 16 px row, starting at y = 26 (10 + 16). A
                 // trailing ';' yields an empty last entry that still takes a row.
-                String[] operaciones = msg.Split(new char[] { ';' });
+                String[] operaciones = operationsText.Split(new char[] { ';' });
                 for (int i = 0; i < operaciones.Length; i++)
                 {
-                    soloY += suma;
+                    y += lineHeight;
                     String item = operaciones[i];
                     // A step counts as done when its name appears anywhere inside OperationsDone,
                     // so a name that is a substring of a finished step is also struck out.
-                    if (msgdone.IndexOf(item) != -1)
+                    if (operationsDone.IndexOf(item) != -1)
                     {
-                        GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFontDone, DrawElementPosition.Right, 130);
+                        GraphicsDrawer.DrawString(item, g, x, y, this.stringsColor, this.stringsFontDone, DrawElementPosition.Right, 130);
                     }
                     else
                     {
-                        GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
+                        GraphicsDrawer.DrawString(item, g, x, y, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
                     }
                 }
             }
             else
             {
                 GraphicsDrawer.DrawString("Operaciones a realizar", g, 2, 9, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
-                soloX = 4;
-                String[] operaciones = msg.Split(new char[] { ';' });
+                String[] operaciones = operationsText.Split(new char[] { ';' });
                 for (int i = 0; i < operaciones.Length; i++)
                 {
-                    soloY += suma;
+                    y += lineHeight;
                     String item = operaciones[i];
-                    GraphicsDrawer.DrawString(item, g, soloX, soloY, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
+                    GraphicsDrawer.DrawString(item, g, x, y, this.stringsColor, this.stringsFont, DrawElementPosition.Right, 130);
                 }
             }
             // Drawn at a fixed y of 112, so from the seventh entry on (y = 10 + 7*16 = 122) the
