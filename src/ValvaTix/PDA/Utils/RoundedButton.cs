@@ -189,7 +189,7 @@ namespace ValvaTix.PDA.Utils
 			//pintar el contorno de un boton redondeado, pintar el texto sobre el boton y pintar una imagen sobre el boton
 			//el boton debe ser suficcientemente grande como para que pueda hacerse un corte limpio de la redondez, es decir
 			//.. el boton debe tener al menos cinco pixeles de ancho y de alto, si no, no se pinta
-			bool flag = true;
+			bool bigEnough = true;
 			Graphics grf;
 
 			if(e.Graphics != null)
@@ -213,9 +213,9 @@ namespace ValvaTix.PDA.Utils
 
 			// Below 5 pixels w / 5 or h / 5 would be 0 and the corners could not be cut.
 			if(h < 5 || w < 5)
-				flag = false;
+				bigEnough = false;
 
-			if(!flag)
+			if(!bigEnough)
 			{
 				base.OnPaint(e);
 				return;
@@ -294,14 +294,14 @@ namespace ValvaTix.PDA.Utils
 				rectDraw.Height = h;
 				if(this.Enabled)
 				{
-					Image im;
+					Image image;
 					// Falls back to backImage when no pressed image is set.
 					if(this.clicked && this.clickBackImage != null)
-						im = this.clickBackImage;
+						image = this.clickBackImage;
 					else
-						im = this.backImage; 
-					if(im != null)
-						GraphicsDrawer.DrawImage(im, grf, rectDraw, this.keyColor);
+						image = this.backImage; 
+					if(image != null)
+						GraphicsDrawer.DrawImage(image, grf, rectDraw, this.keyColor);
 					// Clears the pressed flag so a later repaint shows the normal image.
 					if(this.clicked)
 						this.clicked = false;
@@ -313,16 +313,16 @@ namespace ValvaTix.PDA.Utils
 			//dependiendo de las caracteristicas del boton, le pintamos la imagen y/o el texto
 			int imWidth = 0;
 			int imHeight = 0;
-			int topicHp = 0;
-			int totalwPic = 0;
-			int totalhPic = 0;
+			int imageTextGap = 0;
+			int totalWidth = 0;
+			int totalHeight = 0;
 			int textWidth = 0;
 			int textHeight = 0;			
 
 			if(this.imageToShow != null)
 			{
 				// A 10-pixel gap separates the image from the text when both are shown.
-				topicHp = 10;
+				imageTextGap = 10;
 
 				imWidth = this.imageToShow.Width;
 				imHeight = this.imageToShow.Height;
@@ -346,16 +346,16 @@ namespace ValvaTix.PDA.Utils
 				textHeight = (int)tam.Height;
 			}
 
-			totalwPic = imWidth + textWidth + topicHp;
-			totalhPic = imHeight > textHeight ? imHeight : textHeight;
+			totalWidth = imWidth + textWidth + imageTextGap;
+			totalHeight = imHeight > textHeight ? imHeight : textHeight;
 
 			int x = 0;
 			int y = 0;
 
 			// Image and text are centred as one block; on a 100-wide button with 20 px image, 10
 			// gap and 40 px text the block starts at x 15.
-			x = middleW - totalwPic / 2;
-			y = middleH - totalhPic / 2;
+			x = middleW - totalWidth / 2;
+			y = middleH - totalHeight / 2;
 			if(this.imageToShow != null)
 			{
 				rectDraw.X = x;
@@ -364,7 +364,7 @@ namespace ValvaTix.PDA.Utils
 				rectDraw.Height = imHeight;
 				GraphicsDrawer.DrawImage(this.ImageToShow, grf, rectDraw, keyColor);
 			}
-			x += topicHp + imWidth;
+			x += imageTextGap + imWidth;
 			if(this.Text != null && this.Text.Length > 0)
 			{
 				if(this.imageToShow != null)
@@ -403,16 +403,15 @@ namespace ValvaTix.PDA.Utils
 				Control parent = this.Parent;
 				if(parent != null && parent is IBackImaged)
 				{
-					IBackImaged ibim = parent as IBackImaged;
-					if(ibim.BackImage != null)
+					IBackImaged backImaged = parent as IBackImaged;
+					if(backImaged.BackImage != null)
 					{
-						Rectangle regionToDraw;					
-						regionToDraw = new Rectangle(0, 0, this.Width, this.Height);
+						Rectangle regionToDraw = new Rectangle(0, 0, this.Width, this.Height);
 
 						// Draws only the part of the parent's image that lies under this button,
 						// so it blends with the parent.
 						Rectangle clip = GraphicsDrawer.PickClipRectangle(this);
-						GraphicsDrawer.DrawImage(ibim.BackImage, grf, regionToDraw, clip, GraphicsDrawer.KeyColor);
+						GraphicsDrawer.DrawImage(backImaged.BackImage, grf, regionToDraw, clip, GraphicsDrawer.KeyColor);
 					}
 				}
 			}
@@ -426,7 +425,7 @@ namespace ValvaTix.PDA.Utils
 	public class RoundButtonMultiState : RoundButton
 	{
 		#region atributos
-		event StateChangedDelegate ODNStateChanged;
+		event StateChangedDelegate stateChanged;
 		private string[] stateTexts = { "--"};
 		private int state = 0;
 		#endregion
@@ -486,11 +485,11 @@ namespace ValvaTix.PDA.Utils
 			// label.
 			base.OnClick (e);
 
-			//invocar ODNStateChanged
-			if(ODNStateChanged != null)
+			//invocar stateChanged
+			if(stateChanged != null)
 			{
 				defaultEventArgs.State = this.state;
-				ODNStateChanged(this, defaultEventArgs);
+				stateChanged(this, defaultEventArgs);
 			}
 		}
 
@@ -498,11 +497,11 @@ namespace ValvaTix.PDA.Utils
 		{
 			add
 			{
-				ODNStateChanged = (StateChangedDelegate)Delegate.Combine(ODNStateChanged, value);
+				stateChanged = (StateChangedDelegate)Delegate.Combine(stateChanged, value);
 			}
 			remove
 			{
-				ODNStateChanged = (StateChangedDelegate)Delegate.Remove(ODNStateChanged, value);
+				stateChanged = (StateChangedDelegate)Delegate.Remove(stateChanged, value);
 			}
 		}		
 		#endregion

@@ -54,8 +54,7 @@ namespace ValvaTix.PDA.Utils
 				
 				try
 				{
-					int intValue = int.Parse(base.Text);					
-					return intValue;
+					return int.Parse(base.Text);
 				}
 				catch
 				{
