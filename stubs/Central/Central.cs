@@ -1,5 +1,5 @@
 // Central: a stand-in for the desktop central station the handheld synchronizes with over TCP
-// (protocol: the program's src/ValvaTix/PDA/Synchronization/Synchronizer.cs and SynchronizationManager.cs).
+// (protocol: the program's src/ValvaTix/PDA/Synchronization/Synchronizer.cs and src/ValvaTix/PDA/SynchronizationManager.cs).
 //
 // Start it with:   mono Central.exe <port> <dataFile> <readingsOutputFile>
 //   e.g.           mono stubs/Central/bin/Debug/net48/Central.exe 7090 stubs/Central/sample.dat /tmp/lecturas.txt

@@ -102,7 +102,7 @@ namespace ElleRa.Utils.ConnectivityDaemon
 				Thread.Sleep(millisecondsSleep);
 				if(end || thread != Thread.CurrentThread)
 					break;
-				LastStatus = IsCradled();
+				LastStatus = GetCradleStatus();
 			}
 			if(thread == Thread.CurrentThread)
 				running = false;
@@ -124,17 +124,15 @@ namespace ElleRa.Utils.ConnectivityDaemon
 			}
 		}
 
-		static ConnectivityStatus IsCradled()
+		static ConnectivityStatus GetCradleStatus()
 		{
-			String cradleIP = "127.0.0.1";
+			String loopbackIP = "127.0.0.1";
 			try
 			{
-				String name = Dns.GetHostName();
-				IPHostEntry host = Dns.GetHostEntry(name);
+				IPHostEntry host = Dns.GetHostEntry(Dns.GetHostName());
 				foreach(IPAddress address in host.AddressList)
 				{
-					String ip = address.ToString();
-					if(ip == cradleIP)
+					if(address.ToString() == loopbackIP)
 						return ConnectivityStatus.Uncradled;
 				}
 				return ConnectivityStatus.Cradled;

@@ -40,10 +40,9 @@ namespace ElleRa.Utils.Misc
 		{
 			// The calling assembly here is this library itself, since the property getter calls
 			// this method.
-			string loc = Path.GetDirectoryName(
-				Assembly.GetCallingAssembly().Location);
 			// The trailing separator lets callers append a file name directly.
-			return loc + Path.DirectorySeparatorChar;
+			return Path.GetDirectoryName(
+				Assembly.GetCallingAssembly().Location) + Path.DirectorySeparatorChar;
 		}
 
 		/// <summary>
@@ -51,14 +50,12 @@ namespace ElleRa.Utils.Misc
 		/// </summary>
 		public static byte[] StrToByteArray(string str)
 		{
-			System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
-			return encoding.GetBytes(str);
+			return new System.Text.ASCIIEncoding().GetBytes(str);
 		}
 
-		public static string ByteArarayToStr(byte[] info)
+		public static string ByteArrayToStr(byte[] info)
 		{
-			System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
-			return encoding.GetString(info, 0, info.Length);
+			return new System.Text.ASCIIEncoding().GetString(info, 0, info.Length);
 		}
 
 		/// <summary>
@@ -66,8 +63,7 @@ namespace ElleRa.Utils.Misc
 		/// </summary>
 		public static string Base64Decode(string str)
 		{
-			byte[] data = System.Convert.FromBase64String(str);
-			return ByteArarayToStr(data);
+			return ByteArrayToStr(System.Convert.FromBase64String(str));
 		}
 
 		public static string Base64Encode(byte[] info)
@@ -77,8 +73,7 @@ namespace ElleRa.Utils.Misc
 
 		public static string Base64Encode(string str)
 		{
-			byte[] data = StrToByteArray(str);
-			return System.Convert.ToBase64String(data);
+			return System.Convert.ToBase64String(StrToByteArray(str));
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace ValvaTix.PDA.Drawing
         /// <summary>
         /// Lower limit for shrinking text; below this size, text is truncated instead.
         /// </summary>
-        static public float MinimunFontSize = 7F;
+        static public float MinimumFontSize = 7F;
         public const int FormWidth = 240;
         public const int FormHeight = 320;
         /// <summary>
@@ -161,20 +161,20 @@ namespace ValvaTix.PDA.Drawing
             // an unset colour (Color.Empty) draws black there, as here.
             Brush brush = new SolidBrush(Color.FromArgb(255, color));
             SizeF size;
-            int lenX, lenY;
+            int left, top;
             size = graphics.MeasureString(s, font);
             // (x1, y1) is the centre of the text, so half the measured size is taken off each
             // axis.
-            lenX = x1 - (int)(size.Width / 2);
-            lenY = y1 - (int)(size.Height / 2);
+            left = x1 - (int)(size.Width / 2);
+            top = y1 - (int)(size.Height / 2);
             //Dibujo el texto
-            graphics.DrawString(s, font, brush, lenX, lenY);
+            graphics.DrawString(s, font, brush, left, top);
             brush.Dispose();
         }
         /// <summary>
         /// Centres the text on (x1, y1) like the plain overload, first shrinking the font so the
         /// text fits in pixelsWidth, or truncating it when the needed size falls below
-        /// MinimunFontSize.
+        /// MinimumFontSize.
         /// </summary>
         public static void DrawString(string s, Graphics graphics, int x1, int y1, Color color, Font font, int pixelsWidth)
         {
@@ -187,26 +187,26 @@ namespace ValvaTix.PDA.Drawing
             if (size.Width > pixelsWidth)
             {
                 // Scales the size by the overflow ratio. Example: text of 200 px at size 10 with a
-                // 150 px limit gives 150 / 200 * 10 = 7.5, which is at least MinimunFontSize, so
+                // 150 px limit gives 150 / 200 * 10 = 7.5, which is at least MinimumFontSize, so
                 // the font is rebuilt at 7.5 instead of cutting text.
-                float f = pixelsWidth / size.Width * font.Size;
+                float fittedSize = pixelsWidth / size.Width * font.Size;
                 // Si el tamaño de la fuente redimensionada es muy pequeña
                 // mantengo la fuente y trunco la cadena
-                if (f < GraphicsDrawer.MinimunFontSize)
+                if (fittedSize < GraphicsDrawer.MinimumFontSize)
                 {
-                    font = new Font(font.Name, GraphicsDrawer.MinimunFontSize, font.Style);
+                    font = new Font(font.Name, GraphicsDrawer.MinimumFontSize, font.Style);
                     size = graphics.MeasureString(s, font);
-                    // At MinimunFontSize the text is cut to the characters that fit, taken from
+                    // At MinimumFontSize the text is cut to the characters that fit, taken from
                     // the average glyph width. Example: 60 chars measuring 240 px give 4 px each,
                     // so a 100 px width keeps the first 25 characters. An empty string is not
                     // shrunk, since its measured width is never above the limit.
-                    float caracteresporPixel = (float)size.Width / (float)s.Length;
-                    int longitud = (int)((float)pixelsWidth / caracteresporPixel);
+                    float pixelesPorCaracter = size.Width / (float)s.Length;
+                    int longitud = (int)((float)pixelsWidth / pixelesPorCaracter);
                     s = s.Substring(0, (longitud <= s.Length) ? longitud : s.Length);
                 }
                 else
                 {
-                    font = new Font(font.Name, f, font.Style);
+                    font = new Font(font.Name, fittedSize, font.Style);
                 }
             }
             //Dibujo el texto
@@ -218,26 +218,26 @@ namespace ValvaTix.PDA.Drawing
                 font = new Font("Arial", 10, FontStyle.Bold);
             // Creo el objeto pincel con el que voy a pintar (opaque, as in the overload above)
             Brush brush = new SolidBrush(Color.FromArgb(255, color));
-            int lenX = x1, lenY;
+            int left = x1, top;
             SizeF size;
             size = graphics.MeasureString(s, font);
-            lenY = y1 - (int)(size.Height / 2);
+            top = y1 - (int)(size.Height / 2);
             // Position names where the text sits relative to x1: Left ends the text at x1, Right
             // starts it at x1, Center straddles it. Vertically it is always centred on y1.
             if (position == DrawElementPosition.Center)
             {
-                lenX = x1 - (int)(size.Width / 2);
+                left = x1 - (int)(size.Width / 2);
             }
             else if (position == DrawElementPosition.Left)
             {
-                lenX = x1 - (int)(size.Width);
+                left = x1 - (int)(size.Width);
             }
             else if (position == DrawElementPosition.Right)
             {
-                lenX = x1;
+                left = x1;
             }
             //Dibujo el texto
-            graphics.DrawString(s, font, brush, lenX, lenY);
+            graphics.DrawString(s, font, brush, left, top);
             brush.Dispose();
         }
         /// <summary>
@@ -259,20 +259,20 @@ namespace ValvaTix.PDA.Drawing
             size = graphics.MeasureString(s, font);
             if (size.Width > pixelsWidth)
             {
-                float f = pixelsWidth / size.Width * font.Size;
+                float fittedSize = pixelsWidth / size.Width * font.Size;
                 // Si el tamaño de la fuente redimensionada es muy pequeña
                 // mantengo la fuente y trunco la cadena
-                if (f < GraphicsDrawer.MinimunFontSize)
+                if (fittedSize < GraphicsDrawer.MinimumFontSize)
                 {
-                    font = new Font(font.Name, GraphicsDrawer.MinimunFontSize, font.Style);
+                    font = new Font(font.Name, GraphicsDrawer.MinimumFontSize, font.Style);
                     size = graphics.MeasureString(s, font);
-                    float caracteresporPixel = (float)size.Width / (float)s.Length;
-                    int longitud = (int)((float)pixelsWidth / caracteresporPixel);
+                    float pixelesPorCaracter = size.Width / (float)s.Length;
+                    int longitud = (int)((float)pixelsWidth / pixelesPorCaracter);
                     s = s.Substring(0, (longitud <= s.Length) ? longitud : s.Length);
                 }
                 else
                 {
-                    font = new Font(font.Name, f, font.Style);
+                    font = new Font(font.Name, fittedSize, font.Style);
                 }
             }
             //Dibujo el texto
@@ -295,20 +295,20 @@ namespace ValvaTix.PDA.Drawing
             size = g.MeasureString(s, f);
             if (size.Width > w)
             {
-                float r = w / size.Width * f.Size;
+                float fittedSize = w / size.Width * f.Size;
                 // Si el tamaño de la fuente redimensionada es muy pequeña
                 // mantengo la fuente y trunco la cadena
-                if (r < GraphicsDrawer.MinimunFontSize)
+                if (fittedSize < GraphicsDrawer.MinimumFontSize)
                 {
-                    f = new Font(f.Name, GraphicsDrawer.MinimunFontSize, f.Style);
+                    f = new Font(f.Name, GraphicsDrawer.MinimumFontSize, f.Style);
                     size = g.MeasureString(s, f);
-                    float caracteresporPixel = (float)size.Width / (float)s.Length;
-                    int longitud = (int)((float)w / caracteresporPixel);
+                    float pixelesPorCaracter = size.Width / (float)s.Length;
+                    int longitud = (int)((float)w / pixelesPorCaracter);
                     s = s.Substring(0, (longitud <= s.Length) ? longitud : s.Length);
                 }
                 else
                 {
-                    f = new Font(f.Name, r, f.Style);
+                    f = new Font(f.Name, fittedSize, f.Style);
                 }
             }
             // Measures again with the final font and string, because the size taken earlier
@@ -327,24 +327,24 @@ namespace ValvaTix.PDA.Drawing
             if (image == null)
                 return;
 
-            int lenX = x1;
-            int lenY = y1 - image.Height / 2;
+            int left = x1;
+            int top = y1 - image.Height / 2;
             if (position == DrawElementPosition.Center)
             {
-                lenX = x1 - image.Width / 2;
+                left = x1 - image.Width / 2;
             }
             else if (position == DrawElementPosition.Left)
             {
-                lenX = x1 - image.Width;
+                left = x1 - image.Width;
             }
             else if (position == DrawElementPosition.Right)
             {
-                lenX = x1;
+                left = x1;
             }
 
             // Construyo el rectangulo
             Rectangle rectSrc = new Rectangle(0, 0, image.Width, image.Height);
-            Rectangle rectDst = new Rectangle(lenX, lenY, image.Width, image.Height);
+            Rectangle rectDst = new Rectangle(left, top, image.Width, image.Height);
             graphics.DrawImage(image, rectDst, rectSrc, GraphicsUnit.Pixel);
         }
         /// <summary>
@@ -356,23 +356,23 @@ namespace ValvaTix.PDA.Drawing
             if (image == null)
                 return;
 
-            int lenX = x1;
-            int lenY = y1 - image.Height / 2;
+            int left = x1;
+            int top = y1 - image.Height / 2;
             if (position == DrawElementPosition.Center)
             {
-                lenX = x1 - image.Width / 2;
+                left = x1 - image.Width / 2;
             }
             else if (position == DrawElementPosition.Left)
             {
-                lenX = x1 - image.Width;
+                left = x1 - image.Width;
             }
             else if (position == DrawElementPosition.Right)
             {
-                lenX = x1;
+                left = x1;
             }
 
             // Construyo el rectangulo
-            Rectangle rectDst = new Rectangle(lenX, lenY, image.Width, image.Height);
+            Rectangle rectDst = new Rectangle(left, top, image.Width, image.Height);
             // A fresh attribute set per call keeps the colour key from spreading to other draws.
             ImageAttributes imageAttr = new ImageAttributes();
             imageAttr.SetColorKey(keyColor, keyColor);
@@ -437,12 +437,8 @@ namespace ValvaTix.PDA.Drawing
         // al valor enviado
         public static void OffsetClipRectangle(System.Windows.Forms.Form f, ref Rectangle r)
         {
-            int dtX = -r.X;
-            int dtY = -r.Y;
-            r.Offset(dtX, dtY);
-            int dtWidth = f.Width - r.Width;
-            int dtHeight = f.Height - r.Height;
-            r.Inflate(dtWidth, dtHeight);
+            r.Offset(-r.X, -r.Y);
+            r.Inflate(f.Width - r.Width, f.Height - r.Height);
         }
 
         //Esta funcion retorna la Rectangle que representa el area grafica
