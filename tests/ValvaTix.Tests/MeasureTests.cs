@@ -7,7 +7,7 @@ using static ValvaTix.Tests.Driver;
 
 namespace ValvaTix.Tests
 {
-	/// <summary>Jobs 10, 12-14: measuring by number, the reading checks, incidences and leaving the measure screen.</summary>
+	/// <summary>Measuring by number, the reading checks, incidences and leaving the measure screen.</summary>
 	public partial class Jobs
 	{
 		/// <summary>The meter number typed on the measure screen and searched with Enter.</summary>

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ValvaTix.PDA;
+using ValvaTix.PDA.Drawing;
 using ValvaTix.PDA.Interface;
 using Xunit;
 using static ValvaTix.Tests.Driver;
@@ -43,12 +44,12 @@ namespace ValvaTix.Tests
 		/// <summary>Colour of the battery percentage that every screen paints.</summary>
 		static Color PaintedBatteryColour()
 		{
-			using (Bitmap bitmap = new Bitmap(240, 320))
+			using (Bitmap bitmap = new Bitmap(GraphicsDrawer.FormWidth, GraphicsDrawer.FormHeight))
 			{
 				Ui(() => { using (Graphics g = Graphics.FromImage(bitmap)) { g.Clear(Color.White); Program.PaintBatteryInfo(g); } });
 				foreach (Color colour in new[] { Color.Green, Color.Orange, Color.Red })
-					for (int x = 0; x < 240; x++)
-						for (int y = 296; y < 320; y++)
+					for (int x = 0; x < GraphicsDrawer.FormWidth; x++)
+						for (int y = 296; y < GraphicsDrawer.FormHeight; y++)
 							if (bitmap.GetPixel(x, y).ToArgb() == colour.ToArgb()) return colour;
 			}
 			return Color.Empty;

@@ -10,7 +10,7 @@ using static ValvaTix.Tests.Driver;
 
 namespace ValvaTix.Tests
 {
-	/// <summary>Jobs 7-9: choosing, browsing and measuring a route, through the route and measure screens.</summary>
+	/// <summary>Choosing, browsing and measuring a route, through the route and measure screens.</summary>
 	public partial class Jobs
 	{
 		static RouteManager Routes { get { return Program.ManagerRoute; } }

@@ -14,7 +14,7 @@ using static ValvaTix.Tests.Driver;
 
 namespace ValvaTix.Tests
 {
-	/// <summary>Jobs 16-18: synchronization against the stand-in central, started by each test.</summary>
+	/// <summary>Synchronization against the stand-in central, started by each test.</summary>
 	public partial class Jobs
 	{
 		static Form Sync { get { return Program.ManagerForm.Synchronization; } }
