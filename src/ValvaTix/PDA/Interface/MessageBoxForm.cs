@@ -16,7 +16,7 @@ namespace ValvaTix.PDA.Interface
         private RoundButton rbtOk = new RoundButton();
         private RoundButton rbtCancel = new RoundButton();
         private TextBox textBox = new TextBox();
-        private Point initialLocation = new Point(0, 320);
+        private Point initialLocation = new Point(0, GraphicsDrawer.FormHeight);
         private int yStep = 10;
         #endregion [-----[Privados]-----]
         #region [=====[Privados:]=====]
@@ -38,7 +38,7 @@ namespace ValvaTix.PDA.Interface
 
             this.AutoScroll = false;
 
-            infoPanel.Size = new System.Drawing.Size(240, 135);
+            infoPanel.Size = new System.Drawing.Size(GraphicsDrawer.FormWidth, 135);
             infoPanel.BackColor = System.Drawing.Color.Blue;
             infoPanel.Location = initialLocation;
 
@@ -48,7 +48,7 @@ namespace ValvaTix.PDA.Interface
 
             textBox.Multiline = true;
             textBox.WordWrap = true;
-            textBox.Size = new System.Drawing.Size(240, 100);
+            textBox.Size = new System.Drawing.Size(GraphicsDrawer.FormWidth, 100);
             textBox.Location = new System.Drawing.Point(0, 0);
             textBox.BackColor = System.Drawing.Color.White;
             textBox.ReadOnly = true;

@@ -191,8 +191,8 @@ namespace ValvaTix.PDA.Interface
 		void pnlContadores_Paint(Object sender, PaintEventArgs e)
 		{
 			System.Drawing.Graphics gDest = e.Graphics;
-			GraphicsDrawer.DrawLine(gDest, 0, 1, 240, 1, Color.LightSalmon, 3);
-			GraphicsDrawer.DrawLine(gDest, 0, 224, 240, 224, Color.LightSalmon, 3);
+			GraphicsDrawer.DrawLine(gDest, 0, 1, GraphicsDrawer.FormWidth, 1, Color.LightSalmon, 3);
+			GraphicsDrawer.DrawLine(gDest, 0, 224, GraphicsDrawer.FormWidth, 224, Color.LightSalmon, 3);
 			base.OnPaint(e);
 		}
 

@@ -173,8 +173,8 @@ namespace ValvaTix.PDA.Interface
             Graphics g = e.Graphics;
 
             // These lines frame the route rows at the top and at y 224, under the fourth button.
-            GraphicsDrawer.DrawLine(g, 0, 1, 240, 1, Color.LightSalmon, 3);
-            GraphicsDrawer.DrawLine(g, 0, 224, 240, 224, Color.LightSalmon, 3);
+            GraphicsDrawer.DrawLine(g, 0, 1, GraphicsDrawer.FormWidth, 1, Color.LightSalmon, 3);
+            GraphicsDrawer.DrawLine(g, 0, 224, GraphicsDrawer.FormWidth, 224, Color.LightSalmon, 3);
             
             base.OnPaint(e);
         }

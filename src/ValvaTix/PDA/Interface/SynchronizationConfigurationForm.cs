@@ -305,7 +305,7 @@ namespace ValvaTix.PDA.Interface
 			
 			// The separator at y = 210 falls between the last toggle, which ends at 205, and the
 			// server label at 223.
-			GraphicsDrawer.DrawLine(e.Graphics, 0, 210, 240, 210, Color.DarkBlue, 3);
+			GraphicsDrawer.DrawLine(e.Graphics, 0, 210, GraphicsDrawer.FormWidth, 210, Color.DarkBlue, 3);
 			base.OnPaint (e);
 		}
 		protected override void OnPaintBackground(PaintEventArgs e)
