@@ -386,7 +386,7 @@ namespace ValvaTix.PDA.Interface
 			// The tapped button is selected first so the highlight matches the meter that is
 			// opened.
 			Int32 numContador = this.OrdenRutaButtons[btn];
-			SetHandSelectIndexTo(ordenVisibleButtons.IndexOf(sender as RoundButton));
+			SetHandSelectIndexTo(ordenVisibleButtons.IndexOf(btn));
 
 			Program.ManagerRoute.MeasureContador(numContador);
 		}
